@@ -17,7 +17,7 @@ namespace Hand.Fendevio.Sozok26
     /// writes defaults into new returns, runs checks before tool actions and builds the context
     /// menu.
     /// </summary>
-    public class FormMain : FormMainBase
+    public partial class FormMain : FormMainBase
     {
         #region メンバ変数・プロパティ
 
