@@ -1,5 +1,4 @@
 using Hand.Fendevio.Lambda;
-using Hand.Fendevio.Lambda.Common;
 using Hand.Fendevio.Sozok26.Commands;
 using Hand.Fendevio.Sozok26.FormSelectSub;
 using Hand.Fendevio.Sozok26.FormSub;

@@ -5,7 +5,6 @@ using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTabbedMdi;
 using Infragistics.Win.UltraWinDock;
 using System.Drawing;
-using Infragistics.Win.UltraWinTabs;
 
 namespace Hand.Fendevio.Sozok26
 {

@@ -5,12 +5,10 @@ using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinTabbedMdi;
-using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinDock;
 using Hand.Fendevio.Lambda;
 using System.Management;
-using Hand.Common;
 
 namespace Hand.Fendevio.Sozok26
 {

@@ -6,7 +6,6 @@ using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinGrid;
-using Infragistics.Win.UltraWinDataSource;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.Controls;
 

@@ -6,9 +6,7 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinDock;
 using Infragistics.Win.UltraWinTree;
-using Hand.Fendevio.Shared26;
 
-using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinTabbedMdi;
 
 

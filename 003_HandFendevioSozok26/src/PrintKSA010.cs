@@ -1,5 +1,4 @@
 using Hand.Fendevio.Lambda;
-using Hand.Fendevio.Lambda.Print;
 using Hand.Fendevio.Sozok26.Print;
 using System.Data;
 

@@ -2,17 +2,13 @@ using System.Drawing.Text;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
-using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinDock;
 using Infragistics.Win.UltraWinTabbedMdi;
 using Infragistics.Win.UltraWinTree;
-using NHK.DenshiMaster2;
 using System.Management;
-using FendevioCommon2;
-using FendevioShared26;
 
 namespace Hand.Fendevio.Sozok26
 {

@@ -1,10 +1,7 @@
-using Hand.Lambda2;
 using System;
 using System.Drawing.Printing;
 using System.Management;
 using System.Windows.Forms;
-using Hand.DensiMaster2;
-using Hand.Fendevio26;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Microsoft.VisualBasic;
