@@ -1,0 +1,28 @@
+// Stand-in for Infragistics' UltraTree, written for this project: a Windows Forms TreeView whose
+// BeforeSelect event carries the nodes about to be selected and can be cancelled.
+using System.Windows.Forms;
+
+namespace Infragistics.Win.UltraWinTree
+{
+    public delegate void BeforeSelectEventHandler(object sender, BeforeSelectEventArgs e);
+
+    public class BeforeSelectEventArgs : System.ComponentModel.CancelEventArgs
+    {
+        public BeforeSelectEventArgs(TreeNode[] newSelections_) { NewSelections = newSelections_; }
+        public TreeNode[] NewSelections { get; private set; }
+    }
+
+    public class UltraTree : TreeView
+    {
+        public new event BeforeSelectEventHandler BeforeSelect;
+
+        protected override void OnBeforeSelect(TreeViewCancelEventArgs e)
+        {
+            base.OnBeforeSelect(e);
+            if (e.Cancel || BeforeSelect == null) return;
+            BeforeSelectEventArgs args = new BeforeSelectEventArgs(e.Node == null ? new TreeNode[0] : new TreeNode[] { e.Node });
+            BeforeSelect(this, args);
+            e.Cancel = args.Cancel;
+        }
+    }
+}
