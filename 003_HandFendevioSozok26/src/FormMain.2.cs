@@ -1,4 +1,5 @@
 using Hand.Fendevio.Lambda;
+using PrintPreviewDialog = Hand.Fendevio.Lambda.PrintPreviewDialog;
 using Hand.Fendevio.Sozok26.Commands;
 using Hand.Fendevio.Sozok26.FormSelectSub;
 using Hand.Fendevio.Sozok26.FormSub;
@@ -626,7 +627,7 @@ namespace Hand.Fendevio.Sozok26
 
 				// The saved list position is restored only when opened from the list, and it is
 				// saved again only on OK.
-				if (camelItiranClick == true)
+				if (IsItiranClick == true)
 				{
 					一覧検索 = SozokCommonCls.Get_SelectForm_Index(id_);
 				}

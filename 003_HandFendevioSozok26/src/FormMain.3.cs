@@ -583,8 +583,8 @@ namespace Hand.Fendevio.Sozok26
         {
             try
             {
-                // While camelItiranClick is set, neither the menus nor the toolbar change.
-                if (camelItiranClick == true)
+                // While IsItiranClick is set, neither the menus nor the toolbar change.
+                if (IsItiranClick == true)
                 {
                     return;
                 }

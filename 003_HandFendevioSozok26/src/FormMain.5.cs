@@ -1,10 +1,12 @@
 using System;
 using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
+using PrintPreviewDialog = Hand.Fendevio.Lambda.PrintPreviewDialog;
 using Hand.Fendevio.Sozok26.FormSelect;
 using Hand.Fendevio.Sozok26.FormSub;
 using Hand.Fendevio.Sozok26.FormSelectSub;
 using Hand.Fendevio.SchemaCheck;
+using Hand.Fendevio.Shared.Sozoku;
 using Infragistics.Win.UltraWinToolbars;
 
 namespace Hand.Fendevio.Sozok26
@@ -211,7 +213,7 @@ namespace Hand.Fendevio.Sozok26
             {
                 // While a sub form is shown, every row and column command is turned off. The
                 // method returns before any per-form rule below can switch them back on.
-                if (this.camelShowSubForm == true)
+                if (this.IsShowSubForm == true)
                 {
                     this.MenuEnableSetSub("列の編集", false);
                     this.MenuEnableSetSub("列の挿入", false);
@@ -458,7 +460,7 @@ namespace Hand.Fendevio.Sozok26
 
                     try
                     {
-                        this.camelItiranClick = true; //一覧画面をクリックした。
+                        this.IsItiranClick = true; //一覧画面をクリックした。
 
                         // The name and title are read before ChildFormClose, because the form is
                         // closed before the list view is reopened with them.
@@ -501,7 +503,7 @@ namespace Hand.Fendevio.Sozok26
                     {
                         // This runs even if closing or reopening failed, so the click flag never
                         // stays set and the menu list is always rebuilt.
-                        this.camelItiranClick = false;
+                        this.IsItiranClick = false;
                         ChangeMenuList(true);
                     }
                 }
@@ -788,7 +790,7 @@ namespace Hand.Fendevio.Sozok26
                 case SozokCommonCls.SOZOKEditType.認定承継会社:
                     try
                     {
-                        this.camelItiranClick = true; //一覧画面をクリックした。
+                        this.IsItiranClick = true; //一覧画面をクリックした。
 
                         // Name and title are captured before Hantei_FormClose. The sub form name
                         // is the first six characters plus a suffix, so "S08200" becomes
@@ -837,7 +839,7 @@ namespace Hand.Fendevio.Sozok26
                         // Runs on every outcome, including a swallowed exception. It clears both
                         // flags, redraws all children and lets a data-select form refresh itself.
                         this.IsShowSubForm = false;
-                        this.camelItiranClick = false;
+                        this.IsItiranClick = false;
                         this.RedrawMDIChildren();
                         if (mdi_ is FormDataSelectBase)
                         {
@@ -848,7 +850,7 @@ namespace Hand.Fendevio.Sozok26
                 case SozokCommonCls.SOZOKEditType.認定医療法人:
                     try
                     {
-                        this.camelItiranClick = true; //一覧画面をクリックした。
+                        this.IsItiranClick = true; //一覧画面をクリックした。
 
                         wBeforeWindowName = mdi_.Name;
                         wBeforeWindowTitle = mdi_.Text;
@@ -896,7 +898,7 @@ namespace Hand.Fendevio.Sozok26
                     finally
                     {
                         this.IsShowSubForm = false;
-                        this.camelItiranClick = false;
+                        this.IsItiranClick = false;
                         this.RedrawMDIChildren();
                         if (mdi_ is FormDataSelectBase)
                         {

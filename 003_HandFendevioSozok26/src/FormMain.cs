@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
+using DB = DenshiMaster.DBD;
+using Hand.Fendevio.SchemaCheck;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinDock;
@@ -139,7 +141,7 @@ namespace Hand.Fendevio.Sozok26
                     }
 
                     // 手続連絡共通：個人被相続人入力用の0件作成をやめた代わりに、描画中にTypeNameを参照して再描画している
-                    if (frm.GetType().Name == ForceActiveForm.GetType().Name && ForceActiveForm.IsDisposed == true)
+                    if (ForceActiveForm != null && frm.GetType().Name == ForceActiveForm.GetType().Name && ForceActiveForm.IsDisposed == true)
                         ForceActiveForm = frm;
                 }
                 else if (ret == DialogResult.Cancel)
@@ -208,7 +210,7 @@ namespace Hand.Fendevio.Sozok26
                 }
                 // The entry screen opens directly only when the form is enabled and the call did
                 // not come from the list; every other case goes through ShowFormZaisanSelect.
-                if (IsEnable == true && camelItiranClick == false)
+                if (IsEnable == true && IsItiranClick == false)
                 {
                     // Resets the stored list position for this id to 0, so the next list for it
                     // opens at the first row.
@@ -412,7 +414,7 @@ namespace Hand.Fendevio.Sozok26
             DialogResult ret = DialogResult.No;
             try { 
                 RowEditorLeaveCell();
-                if(camelItiranClick==true)
+                if(IsItiranClick==true)
                 {
                     // The saved list position is restored only for calls from the list; otherwise
                     // the dialog opens at index 0.
@@ -492,7 +494,7 @@ namespace Hand.Fendevio.Sozok26
             DialogResult ret = DialogResult.No;
             try 
             {
-                if (camelItiranClick == true)
+                if (IsItiranClick == true)
                 {
                     IsIndex = SozokCommonCls.Get_SelectForm_Index(IsID_);
                 }
@@ -532,7 +534,7 @@ namespace Hand.Fendevio.Sozok26
             DialogResult ret = DialogResult.No;
             try
             {
-                if (camelItiranClick == true)
+                if (IsItiranClick == true)
                 {
                     IsIndex = SozokCommonCls.Get_SelectForm_Index(IsID_);
                 }
@@ -771,7 +773,7 @@ namespace Hand.Fendevio.Sozok26
                 {
                     Hantei_FormClose(31);
                 }
-                if (camelItiranClick == true)
+                if (IsItiranClick == true)
                 {
                     IsIndex = SozokCommonCls.Get_SelectForm_Index(IsID_); 
                 }
@@ -851,7 +853,7 @@ namespace Hand.Fendevio.Sozok26
                         break;
                 }
                 int IsIndex = 0;
-                if (camelItiranClick == true)
+                if (IsItiranClick == true)
                 {
                     IsIndex = SozokCommonCls.Get_SelectForm_Index(id_);
                 }
@@ -949,7 +951,7 @@ namespace Hand.Fendevio.Sozok26
                         CalculateCommon.IsWindowFormConfig(D, id_, false);
                     }
                 }
-                if (IsEnable == true && camelItiranClick == false)
+                if (IsEnable == true && IsItiranClick == false)
                 {
                     frm = Form_ShowS082Form(D, id_);
                 }
@@ -988,9 +990,9 @@ namespace Hand.Fendevio.Sozok26
                         if (id_ != "TEZ000" && !base.IsMdiChildExistence(id_ + "_SHINK"))
                         {
                             // Both flags are cleared first, matching the direct path, which
-                            // requires camelItiranClick to be false.
+                            // requires IsItiranClick to be false.
                             IsShowSubForm = false;
-                            camelItiranClick = false;
+                            IsItiranClick = false;
                             frm = Form_ShowS082Form(D, id_);
                         }
                     }
@@ -1028,7 +1030,7 @@ namespace Hand.Fendevio.Sozok26
                     }
                 }
 
-                if (IsEnable == true && camelItiranClick == false)
+                if (IsEnable == true && IsItiranClick == false)
                 {
                     frm = Form_ShowS085Form(D, id_);
                 }
@@ -1065,7 +1067,7 @@ namespace Hand.Fendevio.Sozok26
                         if (!base.IsMdiChildExistence(id_ + "_SHINK"))
                         {
                             IsShowSubForm = false;
-                            camelItiranClick = false;
+                            IsItiranClick = false;
                             frm = Form_ShowS085Form(D, id_);
                         }
                     }

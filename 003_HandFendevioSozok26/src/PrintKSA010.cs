@@ -1,6 +1,8 @@
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Sozok26.Print;
 using System.Data;
+using Hand.Fendevio.Shared.Sozoku;
+using DB = DenshiMaster.DBD;
 
 namespace Hand.Fendevio.Sozok26
 {

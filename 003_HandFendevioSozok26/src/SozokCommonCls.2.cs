@@ -9,6 +9,7 @@ using Infragistics.Win.UltraWinDock;
 using Infragistics.Win.UltraWinTabbedMdi;
 using Infragistics.Win.UltraWinTree;
 using System.Management;
+using Hand.Fendevio.Shared.Sozoku;
 
 namespace Hand.Fendevio.Sozok26
 {

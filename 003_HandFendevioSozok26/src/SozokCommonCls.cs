@@ -1,3 +1,4 @@
+using Hand.Fendevio.Shared.Sozoku;
 namespace Hand.Fendevio.Sozok26
 {
     public partial class SozokCommonCls

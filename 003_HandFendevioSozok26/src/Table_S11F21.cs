@@ -5,6 +5,7 @@ using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.Controls;
 using Hand.Fendevio.Shared;
 using Hand.Fendevio.Shared.Sozoku;
+using DB = DenshiMaster.DBD;
 
 namespace Hand.Fendevio.Sozok26
 {
