@@ -163,10 +163,10 @@ namespace Hand.Fendevio.Lambda
             return Row != null && Row.IsMeisaiActive && Row.CurrentRowNum == 0;
         }
 
-        // セル移動のキーが押された。既定は RowList の既定の移動。
+        // セル移動のキーが押された。既定は RowList の既定の移動（画面がすでに別のセルへ移していれば移動しない）。
         public virtual void FormMDIBase_MovingCell(MoveEventArgs e_)
         {
-            if (!e_.Handled && Row != null)
+            if (!e_.Handled && Row != null && Row.CurrentFieldName == e_.FNo && Row.CurrentRowNum == e_.RowNum)
             {
                 Row.DefaultMove(e_);
             }

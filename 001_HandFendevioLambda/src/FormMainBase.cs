@@ -202,6 +202,12 @@ namespace Hand.Fendevio.Lambda
         }
         #endregion
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && baseComponents != null) baseComponents.Dispose();
+            base.Dispose(disposing);
+        }
+
         #region メニュー操作
         /// <summary>ツール（とコンテキストメニューの同じ名前の項目）の有効・無効</summary>
         public void MenuEnableSetSub(string key_, bool enable_)

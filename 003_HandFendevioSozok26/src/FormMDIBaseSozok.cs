@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
+using Hand.Fendevio.Lambda.Controls;
 using Infragistics.Win.UltraWinGrid;
 
 namespace Hand.Fendevio.Sozok26
@@ -29,6 +30,8 @@ namespace Hand.Fendevio.Sozok26
         protected string IsGridWhere = string.Empty;
         /// <summary>列のページ分けに使うタブ（null ならページなし）</summary>
         protected TabControl IsGridTabs;
+        /// <summary>グリッドで行を足し・消しできるか（人の表のように一覧で行を管理する画面は false）</summary>
+        protected bool IsGridRowEdit = true;
 
         private DataView gridView;
 
@@ -54,6 +57,11 @@ namespace Hand.Fendevio.Sozok26
             ultraGrid1.DataError += ultraGrid1_DataError;
             ultraGrid1.CellEndEdit += ultraGrid1_CellEndEdit;
             ultraGrid1.DefaultValuesNeeded += ultraGrid1_DefaultValuesNeeded;
+            // 左に寄せられたとき（FormMain が高 DPI で付け直す）も画面の幅いっぱいに表示する
+            ultraGrid1.DockChanged += delegate
+            {
+                if (ultraGrid1.Dock == DockStyle.Left && ultraGrid1.Parent != null) ultraGrid1.Width = ultraGrid1.Parent.ClientSize.Width;
+            };
             this.Controls.Add(ultraGrid1);
         }
 
@@ -86,7 +94,19 @@ namespace Hand.Fendevio.Sozok26
             IsGridTabs = host_ as TabControl;
             if (IsGridTabs != null)
             {
-                MakeGridPages();
+                IsGridTabs.TabPages.Clear();
+                AddGridPages(table_);
+                IsGridTabs.TabPages[0].Controls.Add(ultraGrid1);
+                IsGridTabs.SelectedIndexChanged += delegate
+                {
+                    if (IsGridTabs.SelectedTab == null) return;
+                    LeaveGridCell();
+                    IsGridTabs.SelectedTab.Controls.Add(ultraGrid1);
+                    IsGridTable = (string)((object[])IsGridTabs.SelectedTab.Tag)[0];
+                    ultraGrid1.Columns.Clear();
+                    DBReDraw();
+                    OnChangePageState(IsGridTabs.SelectedIndex, IsGridTabs.TabCount);
+                };
             }
             ultraGrid1.Dock = DockStyle.Fill;
             ultraGrid1.Visible = true;
@@ -122,30 +142,24 @@ namespace Hand.Fendevio.Sozok26
             }
         }
 
-        /// <summary>データ列（キー列・VIEWIDX 以外）を PageColumns ずつタブのページにする</summary>
-        private void MakeGridPages()
+        /// <summary>
+        ///     表 table_ の、キーが同じ行をタブのページに足します。データ列（キー列・VIEWIDX 以外）は
+        ///     PageColumns ずつのページに分ける（ページの Tag は {表名, 列のページ番号}）。
+        /// </summary>
+        protected void AddGridPages(string table_)
         {
-            DataTable table = D.T.Tables[IsGridTable];
             int count = 0;
-            foreach (DataColumn col in table.Columns)
+            foreach (DataColumn col in D.T.Tables[table_].Columns)
             {
                 if (IsDataColumn(col)) count++;
             }
             int pages = Math.Max(1, (count + PageColumns - 1) / PageColumns);
-            IsGridTabs.TabPages.Clear();
             for (int p = 0; p < pages; p++)
             {
-                IsGridTabs.TabPages.Add(new TabPage((p + 1).ToString()));
+                TabPage page = new TabPage(table_ + (pages > 1 ? " (" + (p + 1) + ")" : ""));
+                page.Tag = new object[] { table_, p };
+                IsGridTabs.TabPages.Add(page);
             }
-            IsGridTabs.TabPages[0].Controls.Add(ultraGrid1);
-            IsGridTabs.SelectedIndexChanged += delegate
-            {
-                if (IsGridTabs.SelectedTab == null) return;
-                LeaveGridCell();
-                IsGridTabs.SelectedTab.Controls.Add(ultraGrid1);
-                MakeGridColumns();
-                OnChangePageState(IsGridTabs.SelectedIndex, IsGridTabs.TabCount);
-            };
         }
 
         private bool IsDataColumn(DataColumn col_)
@@ -153,10 +167,16 @@ namespace Hand.Fendevio.Sozok26
             return col_.ColumnName != IsGridKey && col_.ColumnName != "VIEWIDX";
         }
 
-        /// <summary>選択中のタブ（ページ）の番号。タブのない画面では 0。</summary>
-        protected int SelectedPage
+        /// <summary>選択中のタブの番号（タブのない画面では 0）</summary>
+        protected int SelectedTab
         {
             get { return IsGridTabs == null ? 0 : Math.Max(0, IsGridTabs.SelectedIndex); }
+        }
+
+        /// <summary>選択中のタブの、表の列のページ番号</summary>
+        private int SelectedPage
+        {
+            get { return IsGridTabs == null || IsGridTabs.SelectedTab == null ? 0 : (int)((object[])IsGridTabs.SelectedTab.Tag)[1]; }
         }
 
         /// <summary>グリッドの列：キー列（読取専用）と選択中ページのデータ列</summary>
@@ -186,6 +206,7 @@ namespace Hand.Fendevio.Sozok26
                 }
                 ultraGrid1.Columns.Add(gc);
             }
+            TargetReflesh();
         }
 
         /// ------------------------------------------------------------
@@ -207,7 +228,7 @@ namespace Hand.Fendevio.Sozok26
                 filter = (filter.Length == 0 ? "" : "(" + filter + ") AND ") + IsGridKey + "=" + GridKeyValue.ToString();
             }
             gridView = new DataView(table, filter, table.Columns.Contains("VIEWIDX") ? "VIEWIDX" : "", DataViewRowState.CurrentRows);
-            gridView.AllowNew = gridView.AllowDelete = !D.IsReadOnly;
+            gridView.AllowNew = gridView.AllowDelete = IsGridRowEdit && !D.IsReadOnly;
             gridView.ListChanged += delegate (object s_, System.ComponentModel.ListChangedEventArgs e_)
             {
                 // グリッドでの変更・追加・削除はそのまま T の行に入っているので、データを変更済みにする
@@ -218,6 +239,23 @@ namespace Hand.Fendevio.Sozok26
             ultraGrid1.DataSource = gridView;
             ultraGrid1.AllowUserToAddRows = gridView.AllowNew;
             ultraGrid1.AllowUserToDeleteRows = gridView.AllowDelete;
+        }
+
+        /// <summary>記録を移動した後はグリッドの最初の入力セルへ</summary>
+        protected override void ChangeIndex_MoveFirstField()
+        {
+            if (IsGridTable != null) GridMoveFirst();
+            else base.ChangeIndex_MoveFirstField();
+        }
+
+        /// <summary>入力できない列は計算項目の色で表示する</summary>
+        protected override void TargetReflesh()
+        {
+            base.TargetReflesh();
+            foreach (DataGridViewColumn c in ultraGrid1.Columns)
+            {
+                c.DefaultCellStyle.BackColor = c.ReadOnly ? ControlsManager.CalcColor(CalcColor) : ultraGrid1.DefaultCellStyle.BackColor;
+            }
         }
 
         /// <summary>グリッドに表示する行のキー列の値（既定は IsKey）</summary>

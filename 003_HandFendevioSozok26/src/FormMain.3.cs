@@ -583,7 +583,7 @@ namespace Hand.Fendevio.Sozok26
         {
             try
             {
-                // While IsItiranClick is set, neither the menus nor the toolbar change.
+                // While camelItiranClick is set, neither the menus nor the toolbar change.
                 if (IsItiranClick == true)
                 {
                     return;

@@ -11,7 +11,6 @@ using Infragistics.Win.UltraWinTabbedMdi;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using Hand.Fendevio.Lambda;
-using Hand.Fendevio.Shared;
 using Hand.Fendevio.Sozok26.FormDebug;
 using Infragistics.Win.UltraWinTabControl;
 

@@ -141,7 +141,7 @@ namespace Hand.Fendevio.Sozok26
                     }
 
                     // 手続連絡共通：個人被相続人入力用の0件作成をやめた代わりに、描画中にTypeNameを参照して再描画している
-                    if (ForceActiveForm != null && frm.GetType().Name == ForceActiveForm.GetType().Name && ForceActiveForm.IsDisposed == true)
+                    if (frm.GetType().Name == ForceActiveForm.GetType().Name && ForceActiveForm.IsDisposed == true)
                         ForceActiveForm = frm;
                 }
                 else if (ret == DialogResult.Cancel)
@@ -990,7 +990,7 @@ namespace Hand.Fendevio.Sozok26
                         if (id_ != "TEZ000" && !base.IsMdiChildExistence(id_ + "_SHINK"))
                         {
                             // Both flags are cleared first, matching the direct path, which
-                            // requires IsItiranClick to be false.
+                            // requires camelItiranClick to be false.
                             IsShowSubForm = false;
                             IsItiranClick = false;
                             frm = Form_ShowS082Form(D, id_);

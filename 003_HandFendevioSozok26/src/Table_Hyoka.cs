@@ -30,14 +30,20 @@ namespace Hand.Fendevio.Sozok26
         public Table_HEIGYO(DataManager D, Int32 C1_) : base(D) { SettingOwnTable("HEIGYO", "C1", C1_, null); }
     }
 
-    /// <summary>［特定納税猶予分・一般分］判定（取引相場のない株式）</summary>
+    /// <summary>［特定納税猶予分・一般分］判定（取引相場のない株式）: HHZ0001 と HHZ0KN1 の会社 C1 の行</summary>
     public class Table_HHZ000 : FormMDIBaseSozok5
     {
         public UltraTabControl ultraTabControl1 = new UltraTabControl();
-        public Table_HHZ000(DataManager D, Int32 C1_) : base(D) { SettingOwnTable("HHZ000", "C1", C1_, ultraTabControl1); }
+        public Table_HHZ000(DataManager D, Int32 C1_)
+            : base(D)
+        {
+            SettingOwnTable("HHZ000", "C1", C1_, ultraTabControl1);
+            // 取引相場のない株式（HHZ0KN）の帳票の行（C21～C29 は印刷する表）
+            AddGridPages("HHZ0KN1");
+        }
 
         /// <summary>選択中のタブ（ヘルプの頁とメニューの選択に使う）</summary>
-        public int IsSelectTab { get { return SelectedPage; } }
+        public int IsSelectTab { get { return SelectedTab; } }
     }
 
     /// <summary>［特例・法定相続分を超えない財産］判定</summary>
@@ -46,14 +52,21 @@ namespace Hand.Fendevio.Sozok26
         public Table_HTEIKI(DataManager D, Int32 C1_) : base(D) { SettingOwnTable("HTEIKI", "C1", C1_, null); }
     }
 
-    /// <summary>贈与税 第１表～第１１・１１の２表: Z000001 の人 C2 の行</summary>
+    /// <summary>贈与税 第１表～第１１・１１の２表: Z000001・KSA0101・KSA0102 の人 C2 の行</summary>
     public class Table_Z00000 : FormMDIBaseSozok5
     {
         private UltraTabControl ultraTabControl1 = new UltraTabControl();
-        public Table_Z00000(DataManager D, Int32 C2_) : base(D) { SettingOwnTable("Z00000", "C2", C2_, ultraTabControl1); }
+        public Table_Z00000(DataManager D, Int32 C2_)
+            : base(D)
+        {
+            SettingOwnTable("Z00000", "C2", C2_, ultraTabControl1);
+            // 贈与税の申告書（KSA010）の行と、その明細（C5 行番号）
+            AddGridPages("KSA0101");
+            AddGridPages("KSA0102");
+        }
 
         /// <summary>選択中のタブ（ヘルプの頁に使う）</summary>
-        public int IsSelectTab { get { return SelectedPage; } }
+        public int IsSelectTab { get { return SelectedTab; } }
     }
 
     /// <summary>出国・帰国: KSB0101 の人 C2 の行</summary>

@@ -10,6 +10,7 @@ namespace Hand.Fendevio.Sozok26
         public Table_KSOZK1(DataManager D, Int32 C2_)
             : base(D)
         {
+            IsGridRowEdit = false;
             SettingOwnTable("KSOZK1", "C2", C2_, null);
         }
     }
@@ -20,6 +21,7 @@ namespace Hand.Fendevio.Sozok26
         public Table_KSOZK2(DataManager D, Int32 C2_)
             : base(D)
         {
+            IsGridRowEdit = false;
             SettingOwnTable("KSOZK1", "C2", C2_, null);
         }
     }
@@ -30,6 +32,7 @@ namespace Hand.Fendevio.Sozok26
         public Table_KZYUZO(DataManager D, Int32 C1_, Int32 C2_)
             : base(D)
         {
+            IsGridRowEdit = false;
             SettingTable("KZYUZO1", "C2", C2_, "C1=" + C1_.ToString(), null);
             SettingKeyList("KZYUZO", "KZYUZO1", "C1=" + C1_.ToString(), "VIEWIDX", "C2");
         }

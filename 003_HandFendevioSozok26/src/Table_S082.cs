@@ -60,6 +60,6 @@ namespace Hand.Fendevio.Sozok26
         public Table_TEZ000(DataManager D) : base(D) { SettingOwnTable("TEZ000", null, 0, ultraTabControl1); }
 
         /// <summary>選択中のタブ（ヘルプの頁とメニューの選択に使う）</summary>
-        public int IsSelectTab { get { return SelectedPage; } }
+        public int IsSelectTab { get { return SelectedTab; } }
     }
 }

@@ -26,7 +26,7 @@ namespace Hand.Fendevio.Sozok26
                 TabPage page = new TabPage(type.ToString());
                 page.Tag = type;
                 page.AutoScroll = true;
-                page.Controls.Add(MakeRowList(D.T.Tables["SZAIRI1"], type == CalculateSZAIRI.FormType.財産リスト));
+                page.Controls.Add(MakeRowList(D, type == CalculateSZAIRI.FormType.財産リスト));
                 ultraTabControl1.TabPages.Add(page);
             }
             ultraTabControl1.SelectedIndexChanged += delegate
@@ -50,9 +50,10 @@ namespace Hand.Fendevio.Sozok26
             }
         }
 
-        /// <summary>表の列（VIEWIDX 以外）を1行に並べた明細の RowList</summary>
-        private static RowList MakeRowList(DataTable table_, bool editable_)
+        /// <summary>表の列（VIEWIDX 以外）を1行に並べた明細の RowList。選択肢（L）のある文字の列はコンボ。</summary>
+        private static RowList MakeRowList(DataManager D, bool editable_)
         {
+            DataTable table_ = D.T.Tables["SZAIRI1"];
             RowList list = new RowList();
             list.GridType = MeisaiType.標準;
             list.DesignRowCount = 10;
@@ -61,9 +62,10 @@ namespace Hand.Fendevio.Sozok26
             foreach (DataColumn col in table_.Columns)
             {
                 if (col.ColumnName == "VIEWIDX") continue;
-                string kind = col.DataType == typeof(string) ? "T" : col.DataType == typeof(bool) ? "B" : "N";
+                string field = "SZAIRI_D_1_" + col.ColumnName;
+                string kind = col.DataType == typeof(bool) ? "B" : col.DataType != typeof(string) ? "N" : D[field].L[null].GetLength(0) > 0 ? "C" : "T";
                 bool ro = !editable_ || col.ColumnName == "C1";
-                list.MeisaiCells.Add(Cell.Parse(string.Format("SZAIRI_D_1_{0};{1};0;68;22;{2};{3}", col.ColumnName, x, kind, ro ? 1 : 0)));
+                list.MeisaiCells.Add(Cell.Parse(string.Format("{0};{1};0;68;22;{2};{3}", field, x, kind, ro ? 1 : 0)));
                 list.MeisaiFixedCells.Add(FixedCell.Parse(string.Format("{0};0;68;34;{1}", x, col.Caption)));
                 x += 70;
             }
@@ -89,6 +91,21 @@ namespace Hand.Fendevio.Sozok26
         public int IsActiveCurrentRowNum
         {
             get { return IsActiveRowList.CurrentRowNum; }
+        }
+
+        /// <summary>行の挿入: 新しい財産の行（財産番号 C1 と表示順は最大 + 1）を財産リストに足します。</summary>
+        public override void RowAdd(Int32 index_, String tableId_, String fieldNo_)
+        {
+            if (D.IsReadOnly || IsFormType != CalculateSZAIRI.FormType.財産リスト) return;
+            DataTable t = D.T.Tables["SZAIRI1"];
+            DataRow n = t.NewRow();
+            foreach (string col in new string[] { "C1", "VIEWIDX" })
+            {
+                object max = t.Compute("MAX(" + col + ")", string.Empty);
+                n[col] = (max is DBNull ? 0 : Convert.ToInt32(max)) + 1;
+            }
+            t.Rows.Add(n);
+            D.Modified = true;
         }
 
         /// <summary>選択中のタブの行を読み直して表示します。</summary>

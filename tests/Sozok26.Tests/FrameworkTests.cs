@@ -180,7 +180,7 @@ namespace Sozok26.Tests
                 f.List.MoveFirst();
                 Assert.Equal("SEL_T_1", f.GetActiveFldNo());
                 ((System.Windows.Forms.Control)f.Row.Editor).Text = "abc";
-                f.FormMDIBase_MovingCell(new MoveEventArgs("SEL_T_1", new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Down), -1));
+                f.FormMDIBase_MovingCell(new MoveEventArgs("SEL_T_1", new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Down), f.List.CurrentRowNum));
                 Assert.Equal("abc", dm["SEL_T_1"].S);
                 Assert.True(f.GetIsFirstRow());
             }

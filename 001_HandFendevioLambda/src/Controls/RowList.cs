@@ -101,6 +101,7 @@ namespace Hand.Fendevio.Lambda.Controls
             DoubleBuffered = true;
         }
         public Color AlternatingRowColor { get; set; }
+        // 行・列カーソル（この実装では描かない。画面はどれも表示しない設定）
         public int ColumnCursorHeight { get; set; }
         public int RowCursorWidth { get; set; }
         public bool ShowColumnCursor { get; set; }
@@ -151,15 +152,11 @@ namespace Hand.Fendevio.Lambda.Controls
 
         public int CurrentRowNum { get; set; }
 
-        // データ（未設定なら画面の D）
-        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public DataManager DataManager { get; set; }
-
+        // 画面のデータ
         private DataManager D
         {
             get
             {
-                if (DataManager != null) return DataManager;
                 FormMDIBase f = FindForm() as FormMDIBase;
                 return f == null ? null : f.D;
             }
@@ -197,9 +194,7 @@ namespace Hand.Fendevio.Lambda.Controls
         {
             return MeisaiCells.ConvertAll(c => c.ColumnName);
         }
-        private int X0 { get { return ShowRowCursor ? RowCursorWidth : 0; } }
-        private int BandTop { get { return HeaderHeight + (ShowColumnCursor ? ColumnCursorHeight : 0); } }
-        private int RowsTop { get { return BandTop + Bottom(MeisaiFixedCells.ConvertAll(c => c.Y + c.Height)); } }
+        private int RowsTop { get { return HeaderHeight + Bottom(MeisaiFixedCells.ConvertAll(c => c.Y + c.Height)); } }
         private int RowHeight { get { return Math.Max(1, Bottom(MeisaiCells.ConvertAll(c => c.Y + c.Height))); } }
         private int FooterTop
         {
@@ -221,7 +216,7 @@ namespace Hand.Fendevio.Lambda.Controls
         {
             Point o = s_ == header ? new Point(0, 0)
                 : s_ == footer ? new Point(0, FooterTop)
-                : new Point(X0, RowsTop + row_ * RowHeight);
+                : new Point(0, RowsTop + row_ * RowHeight);
             return new Rectangle(o.X + c_.X + AutoScrollPosition.X, o.Y + c_.Y + AutoScrollPosition.Y, c_.Width, c_.Height);
         }
 
@@ -236,13 +231,13 @@ namespace Hand.Fendevio.Lambda.Controls
             labels.Clear();
             AutoScrollPosition = Point.Empty;
             AddFixed(HeaderFixedCells, 0, 0);
-            AddFixed(MeisaiFixedCells, X0, BandTop);
+            AddFixed(MeisaiFixedCells, 0, HeaderHeight);
             AddFixed(FooterFixedCells, 0, FooterTop);
             AddCells(header, -1);
             for (int r = 0; r < meisai.RowsCount; r++) AddCells(meisai, r);
             AddCells(footer, -1);
             int width = Math.Max(HeaderWidth, FooterWidth);
-            foreach (Cell c in MeisaiCells) width = Math.Max(width, X0 + c.X + c.Width);
+            foreach (Cell c in MeisaiCells) width = Math.Max(width, c.X + c.Width);
             AutoScrollMinSize = new Size(width, FooterTop + FooterHeight);
             built = true;
             if (CurrentRowNum >= meisai.RowsCount) CurrentRowNum = 0;
@@ -355,19 +350,6 @@ namespace Hand.Fendevio.Lambda.Controls
             return v;
         }
 
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            Point o = AutoScrollPosition;
-            if (ShowRowCursor && RowCursorWidth > 0 && CurrentRowNum < meisai.RowsCount)
-            {
-                e.Graphics.FillRectangle(SystemBrushes.Highlight, o.X, o.Y + RowsTop + CurrentRowNum * RowHeight, RowCursorWidth, RowHeight);
-            }
-            if (ShowColumnCursor && ColumnCursorHeight > 0 && IsMeisaiActive)
-            {
-                e.Graphics.FillRectangle(SystemBrushes.Highlight, o.X + X0 + CurrentCell.X, o.Y + HeaderHeight, CurrentCell.Width, ColumnCursorHeight);
-            }
-        }
         private void Label_Click(object sender, EventArgs e)
         {
             CellLabel l = (CellLabel)sender;
@@ -431,7 +413,6 @@ namespace Hand.Fendevio.Lambda.Controls
                 ContainerControl f = FindForm();
                 try { if (f != null) f.ActiveControl = ed; } catch (ArgumentException) { }
             }
-            Invalidate();
             FormMDIBase form = FindForm() as FormMDIBase;
             if (form != null) form.RowListEntered(this, ic);
         }

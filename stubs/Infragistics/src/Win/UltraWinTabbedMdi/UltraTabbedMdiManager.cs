@@ -169,6 +169,8 @@ namespace Infragistics.Win.UltraWinTabbedMdi
             Sync(null);
             Form active = parent.ActiveMdiChild;
             if (!enabled || active == null) return;
+            // Mono restores the next child when a maximized one closes: tabbed children stay maximized.
+            if (active.WindowState != FormWindowState.Maximized) active.WindowState = FormWindowState.Maximized;
             MdiTab tab = TabFromForm(active);
             if (tab != null && TabActivated != null) TabActivated(this, new MdiTabEventArgs(tab));
         }
