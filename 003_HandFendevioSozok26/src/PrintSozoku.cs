@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
@@ -56,19 +57,35 @@ namespace Hand.Fendevio.Sozok26
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            using (PrintDocument doc = MakeDocument(pc))
+            List<KeyValuePair<SozokuDrawClass, int>> pages = new List<KeyValuePair<SozokuDrawClass, int>>();
+            foreach (SozokuDrawClass drawClass in pc.DrawClasses)
+            {
+                for (int p = 1; p <= drawClass.MaxPageNo; p++)
+                {
+                    pages.Add(new KeyValuePair<SozokuDrawClass, int>(drawClass, p));
+                }
+            }
+            List<Image> images = RenderPages(pages);
+            using (PrintDocument doc = MakeDocument(pc.Id, pages))
             using (PrintPreviewDialog dialog = new PrintPreviewDialog())
             {
                 dialog.Document = doc;
+                // プリンタのない環境ではページの画像を表示する
+                dialog.PageImages = images;
                 dialog.OptionButtonVisible = IsOption2;
                 dialog.OptionButtonClick += (s, e) =>
                 {
                     if (Option2_Click != null) Option2_Click(s, e);
                     // 印字設定が変わったら描き直す
                     dialog.PreviewControl.InvalidatePreview();
+                    List<Image> old = images;
+                    images = RenderPages(pages);
+                    dialog.PageImages = images;
+                    old.ForEach(x => x.Dispose());
                 };
                 dialog.ShowDialog(MainForm);
             }
+            images.ForEach(x => x.Dispose());
         }
 
         /// <summary>帳票クラスを作って印字するレコードを選ぶ。帳票のない id_ なら null。</summary>
@@ -109,30 +126,40 @@ namespace Hand.Fendevio.Sozok26
             return pc;
         }
 
-        /// <summary>描画クラスのページを順に印字する A4 縦の文書</summary>
-        private static PrintDocument MakeDocument(SozokuPrintClass pc_)
+        /// <summary>ページを順に印字する A4 縦の文書</summary>
+        private static PrintDocument MakeDocument(string name_, List<KeyValuePair<SozokuDrawClass, int>> pages_)
         {
-            List<KeyValuePair<SozokuDrawClass, int>> pages = new List<KeyValuePair<SozokuDrawClass, int>>();
-            foreach (SozokuDrawClass drawClass in pc_.DrawClasses)
-            {
-                for (int p = 1; p <= drawClass.MaxPageNo; p++)
-                {
-                    pages.Add(new KeyValuePair<SozokuDrawClass, int>(drawClass, p));
-                }
-            }
             int index = 0;
             PrintDocument doc = new PrintDocument();
-            doc.DocumentName = pc_.Id;
+            doc.DocumentName = name_;
             doc.DefaultPageSettings.PaperSize = new PaperSize("A4", 827, 1169);
             doc.DefaultPageSettings.Landscape = false;
             doc.BeginPrint += (s, e) => index = 0;
             doc.PrintPage += (s, e) =>
             {
-                pages[index].Key.DrawPage(e.Graphics, pages[index].Value);
+                pages_[index].Key.DrawPage(e.Graphics, pages_[index].Value);
                 index++;
-                e.HasMorePages = index < pages.Count;
+                e.HasMorePages = index < pages_.Count;
             };
             return doc;
+        }
+
+        /// <summary>各ページを A4（100dpi）の画像に描く</summary>
+        private static List<Image> RenderPages(List<KeyValuePair<SozokuDrawClass, int>> pages_)
+        {
+            List<Image> images = new List<Image>();
+            foreach (KeyValuePair<SozokuDrawClass, int> page in pages_)
+            {
+                Bitmap bmp = new Bitmap(827, 1169);
+                bmp.SetResolution(100f, 100f);
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    page.Key.DrawPage(g, page.Value);
+                }
+                images.Add(bmp);
+            }
+            return images;
         }
     }
 }

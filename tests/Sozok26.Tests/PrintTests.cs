@@ -1,5 +1,6 @@
 using System.Data;
 using System.Linq;
+using System.Windows.Forms;
 using DenshiMaster;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Sozok26;
@@ -133,6 +134,30 @@ namespace Sozok26.Tests
             // 会社 2 だけ選べばその表だけ
             ids = new PrintSozoku(dm).MakePrintClass("HHZ0KN", 2).DrawClasses.Cast<SozokuDrawClass>().Select(d => d.Id).ToArray();
             Assert.Equal(new[] { "HHZ012", "HHZ050" }, ids);
+        }
+
+        [Fact]
+        public void Preview_ShowsEveryPageOfTheReportInThePreviewDialog()
+        {
+            int pages = -1;
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    Hand.Fendevio.Lambda.PrintPreviewDialog dialog = f as Hand.Fendevio.Lambda.PrintPreviewDialog;
+                    if (dialog == null) continue;
+                    timer.Stop();
+                    pages = dialog.PageImages.Count;
+                    dialog.Close();
+                    return;
+                }
+            };
+            timer.Start();
+            // 人 1 は 2 ページ、人 2 は 1 ページ
+            new PrintSozoku(KsaData()).Preview("KSA010", -1);
+            Assert.Equal(3, pages);
         }
     }
 }
