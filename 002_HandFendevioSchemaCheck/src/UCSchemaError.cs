@@ -39,20 +39,6 @@ namespace Hand.Fendevio.SchemaCheck
             instances.Add(this);
         }
 
-        #region エラー
-        /// <summary>エラーを一覧の末尾に追加する。</summary>
-        public void AddError(STargets target_, string form_, string item_, string message_)
-        {
-            listView1.Items.Add(new ListViewItem(new string[] {
-                (listView1.Items.Count + 1).ToString(), target_ == STargets.なし ? "" : target_.ToString(), form_, item_, message_ }));
-        }
-
-        public void Clear()
-        {
-            listView1.Items.Clear();
-        }
-        #endregion
-
         #region 表示設定
         /// <summary>相続税の表示設定ファイル（列ごとに「幅,表示順」の行）。</summary>
         static string SettingPath

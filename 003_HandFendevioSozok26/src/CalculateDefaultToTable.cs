@@ -17,6 +17,24 @@ namespace Hand.Fendevio.Sozok26
         public static void S082A0_POST(DataManager dm_, int mode_, int C21_, int C20_)
         {
             Post(dm_, "S082A01", "WS082A01", mode_, C21_, C20_);
+            // 付表１～３（S082F11・F21・F31）：その付表の会社（一覧と同じ条件）ごとに C1=会社番号の行を置き、外れた会社の行を除く
+            for (int i = 1; i <= 3; i++)
+            {
+                DataTable f = dm_.T.Tables["S082F" + i + "1"];
+                DataRow[] firms = dm_.T.Tables["S082A01"].Select("C57='付表" + "１２３"[i - 1] + "' AND C11<>0 AND C21<>0");
+                foreach (DataRow r in f.Select())
+                {
+                    if (!Array.Exists(firms, a => Equals(a["C21"], r["C1"]))) f.Rows.Remove(r);
+                }
+                foreach (DataRow a in firms)
+                {
+                    if (f.Select("C1=" + a["C21"]).Length > 0) continue;
+                    DataRow n = f.NewRow();
+                    CalculateDefault.Set(n, "C1", a["C21"]);
+                    CalculateDefault.Set(n, "VIEWIDX", CalculateDefault.Next(f, "VIEWIDX"));
+                    f.Rows.Add(n);
+                }
+            }
         }
 
         /// <summary>認定医療法人（S085A01）の更新。mode_ は S082A0_POST と同じ。</summary>

@@ -56,7 +56,7 @@ namespace Hand.Fendevio.Sozok26
             ultraGrid1.RowHeadersWidth = 24;
             ultraGrid1.DataError += ultraGrid1_DataError;
             ultraGrid1.CellEndEdit += ultraGrid1_CellEndEdit;
-            ultraGrid1.DefaultValuesNeeded += ultraGrid1_DefaultValuesNeeded;
+            FormSub.WorkTableEditor.HookRowAdd(ultraGrid1, GridAddRow);
             // 左に寄せられたとき（FormMain が高 DPI で付け直す）も画面の幅いっぱいに表示する
             ultraGrid1.DockChanged += delegate
             {
@@ -106,6 +106,8 @@ namespace Hand.Fendevio.Sozok26
                     ultraGrid1.Columns.Clear();
                     DBReDraw();
                     OnChangePageState(IsGridTabs.SelectedIndex, IsGridTabs.TabCount);
+                    // メニューの状態はタブで変わる（総括表・取引相場のない株式）
+                    if (MdiParent is FormMain) ((FormMain)MdiParent).ChangeMenuList(true);
                 };
             }
             ultraGrid1.Dock = DockStyle.Fill;
@@ -237,7 +239,6 @@ namespace Hand.Fendevio.Sozok26
 
             if (ultraGrid1.Columns.Count == 0) MakeGridColumns();
             ultraGrid1.DataSource = gridView;
-            ultraGrid1.AllowUserToAddRows = gridView.AllowNew;
             ultraGrid1.AllowUserToDeleteRows = gridView.AllowDelete;
         }
 
@@ -325,14 +326,14 @@ namespace Hand.Fendevio.Sozok26
             return false;
         }
 
-        /// <summary>グリッドの最初の入力セルへ移動します。</summary>
-        protected void GridMoveFirst()
+        /// <summary>グリッドの行 row_ の最初の入力セルへ移動します。</summary>
+        protected void GridMoveFirst(int row_ = 0)
         {
             foreach (DataGridViewColumn c in ultraGrid1.Columns)
             {
-                if (!c.ReadOnly && ultraGrid1.Rows.Count > 0)
+                if (!c.ReadOnly && ultraGrid1.Rows.Count > row_)
                 {
-                    ultraGrid1.CurrentCell = ultraGrid1.Rows[0].Cells[c.Index];
+                    ultraGrid1.CurrentCell = ultraGrid1.Rows[row_].Cells[c.Index];
                     ultraGrid1.Focus();
                     return;
                 }
@@ -351,18 +352,23 @@ namespace Hand.Fendevio.Sozok26
             ultraGrid1.Rows[e.RowIndex].ErrorText = string.Empty;
         }
 
-        private void ultraGrid1_DefaultValuesNeeded(object sender, DataGridViewRowEventArgs e)
+        /// <summary>表に行を足し、その最初の入力セルへ移動します（行を足せない画面では false）。</summary>
+        private bool GridAddRow()
         {
+            if (gridView == null || !IsGridRowEdit || D.IsReadOnly) return false;
+            LeaveGridCell();
             // 新しい行はこの画面のキーと、表の最後に続く表示順を持つ
-            DataRowView v = e.Row.DataBoundItem as DataRowView;
-            if (v == null) return;
-            DataTable table = v.Row.Table;
-            if (IsGridKey != null) v[IsGridKey] = GridKeyValue;
+            DataTable table = gridView.Table;
+            DataRow row = table.NewRow();
+            if (IsGridKey != null) row[IsGridKey] = GridKeyValue;
             if (table.Columns.Contains("VIEWIDX"))
             {
                 object max = table.Compute("MAX(VIEWIDX)", string.Empty);
-                v["VIEWIDX"] = (max is DBNull ? 0 : Convert.ToInt32(max)) + 1;
+                row["VIEWIDX"] = (max is DBNull ? 0 : Convert.ToInt32(max)) + 1;
             }
+            table.Rows.Add(row);
+            GridMoveFirst(ultraGrid1.Rows.Count - 1);
+            return true;
         }
 
     }

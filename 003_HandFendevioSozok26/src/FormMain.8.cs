@@ -492,8 +492,8 @@ namespace Hand.Fendevio.Sozok26
 
         private void ultraTreeTyohyoMenu_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            // マウスでの選択は NodeMouseClick が開く。それ以外では BeforeSelect の印を戻す。
-            if (e.Action != TreeViewAction.ByMouse) isTyohyoShowing = false;
+            // BeforeSelect の印を戻す（マウスでは NodeMouseClick が自分で印を付けて開く。Mono はそれを選択の前に起こす）
+            isTyohyoShowing = false;
         }
 
         private void ultraTreeTyohyoMenu_KeyDown(object sender, KeyEventArgs e)

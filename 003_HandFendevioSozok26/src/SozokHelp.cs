@@ -36,7 +36,9 @@ namespace Hand.Fendevio.Sozok26
             }
             catch
             {
-                // ブラウザがない環境では何もしない
+                // Mono（Linux）は URI を関連付けで開けないので xdg-open に渡す。それもなければ何もしない
+                try { Process.Start(new ProcessStartInfo("xdg-open", "\"" + uri + "\"") { UseShellExecute = false }); }
+                catch { }
             }
             return uri;
         }

@@ -13,6 +13,12 @@ namespace Hand.Fendevio.Sozok26
         public Table_S030S0(DataManager D) : base(D) { SettingOwnTable("S030S0", null, 0, splitContainer1); }
     }
 
+    /// <summary>第5表付表: S050F01 の全行（相続税の総額はツールバーの「相続税の総額」で入力する）</summary>
+    public class Table_S050F0 : FormMDIBaseSozok
+    {
+        public Table_S050F0(DataManager D) : base(D) { SettingOwnTable("S050F0", null, 0, null); }
+    }
+
     /// <summary>第7表: S070001 の全行</summary>
     public class Table_S07000 : FormMDIBaseSozok5
     {

@@ -26,7 +26,19 @@ namespace Hand.Fendevio.Sozok26
                 TabPage page = new TabPage(type.ToString());
                 page.Tag = type;
                 page.AutoScroll = true;
-                page.Controls.Add(MakeRowList(D, type == CalculateSZAIRI.FormType.財産リスト));
+                RowList list = MakeRowList(D, type == CalculateSZAIRI.FormType.財産リスト);
+                if (type == CalculateSZAIRI.FormType.財産リスト)
+                {
+                    // 財産のないうちは行の挿入（入力中の明細行が要る）が使えないので、空き場所のクリックで最初の行を足す
+                    list.MouseDown += delegate
+                    {
+                        if (list.DataRows != null && list.DataRows.Length > 0) return;
+                        RowAdd(0, "SZAIRI1", null);
+                        DBReDraw();
+                        list.MoveFirst();
+                    };
+                }
+                page.Controls.Add(list);
                 ultraTabControl1.TabPages.Add(page);
             }
             ultraTabControl1.SelectedIndexChanged += delegate

@@ -206,6 +206,23 @@ namespace Sozok26.Tests
             Assert.Equal(new[] { "甲" }, Order(dm));
         }
 
+        [Fact]
+        public void S082A0_POST_KeepsOneFuhyoRowPerCompanyOfThatFuhyo()
+        {
+            // 第8の2表付表1 は S082F11 に行があるときだけ開くので、付表１の会社の行を置く
+            DataManager dm = NewData();
+            AddCompany(dm, "甲");
+            CalculateDefault.MakeWorkTable_S082A01(dm, 1, 1);
+            dm.T.Tables["WS082A01"].Rows[0]["C57"] = "付表１";
+            dm.T.Tables["WS082A01"].Rows[0]["C11"] = 1;
+            CalculateDefaultToTable.S082A0_POST(dm, 1, 1, 0);
+            CalculateDefaultToTable.S082A0_POST(dm, 3, 1, 0);
+            Assert.Equal(1, (int)Assert.Single(dm.T.Tables["S082F11"].Select())["C1"]);
+            Assert.Empty(dm.T.Tables["S082F21"].Select());
+            CalculateDefaultToTable.S082A0_POST(dm, 2, 1, 0);
+            Assert.Empty(dm.T.Tables["S082F11"].Select());
+        }
+
         private static void AddAsset(DataManager dm, int no, string name)
         {
             DataRow r = dm.T.Tables["SZAIRI1"].NewRow();

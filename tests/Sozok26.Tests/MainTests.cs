@@ -236,5 +236,30 @@ namespace Sozok26.Tests
                 CalculateMain.IsCalculateGroup = 0;
             }
         }
+
+        [Fact]
+        public void ClosingAllScreensStopsAtAScreenThatFailsItsLeaveCheck()
+        {
+            List<string> shown = new List<string>();
+            MessageManager.Responder = (code, text, type) => { shown.Add(code); return "No"; };
+            using (FormMain main = new FormMain())
+            {
+                Start(main, "新規作成", null);
+                DataOf(main).T.Tables["HKIHON1"].Rows.Add(DataOf(main).T.Tables["HKIHON1"].NewRow());
+                ClickMenu(main, "(&1)基本情報", "基本情報入力");
+                DataGridView grid = ((FormMDIBaseSozok)main.ActiveMdiChild).ultraGrid1;
+                foreach (string text in new[] { "abc", "7" })
+                {
+                    grid.CurrentCell = grid.Rows[0].Cells["C1"];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = text;
+                    // 数値の列に文字の画面は閉じずに SOZOKI050 を出し、直せばすべて閉じる
+                    Assert.Equal(text == "7", main.CloseMdiChild());
+                    Assert.Equal(text == "7" ? 0 : 1, main.MdiChildren.Length);
+                }
+                Assert.Contains("SOZOKI050", shown);
+                main.Close();
+            }
+        }
     }
 }

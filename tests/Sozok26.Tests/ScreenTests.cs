@@ -296,5 +296,26 @@ namespace Sozok26.Tests
                 Assert.Contains("SOZOKI024", messages);
             }
         }
+
+        [Fact]
+        public void DownOnTheLastGridRowAddsARowWithTheScreensKey()
+        {
+            using (FormMain main = Start())
+            {
+                DataManager dm = DataOf(main);
+                Add(dm.T.Tables["KSOZK11"], "VIEWIDX", 1, "C1", 1, "C2", 7);
+                Add(dm.T.Tables["KZDIRS1"], "VIEWIDX", 3, "C2", 9);
+                Click(main, "KZDIRS_KIHON");
+                FormMDIBaseSozok screen = Assert.IsAssignableFrom<FormMDIBaseSozok>(main.ActiveMdiChild);
+                Assert.Empty(GridRows(screen));
+                // Mono の新しい行（*）は使わない：最後の行での↓キーが行を足す
+                Assert.False(screen.ultraGrid1.AllowUserToAddRows);
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(screen.ultraGrid1, new object[] { new KeyEventArgs(Keys.Down) });
+                DataRow row = Assert.Single(GridRows(screen));
+                Assert.Equal(7, row["C2"]);
+                Assert.Equal(4, row["VIEWIDX"]);
+            }
+        }
     }
 }

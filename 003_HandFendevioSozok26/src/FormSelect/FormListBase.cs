@@ -176,6 +176,7 @@ namespace Hand.Fendevio.Sozok26.FormSelect
                 col.Visible = col.DataPropertyName != "VIEWIDX";
                 col.SortMode = DataGridViewColumnSortMode.NotSortable;
             }
+            grid.AutoResizeColumns();
             if (key != null)
             {
                 SelectKey(key);

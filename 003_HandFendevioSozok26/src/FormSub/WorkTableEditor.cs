@@ -34,6 +34,37 @@ namespace Hand.Fendevio.Sozok26.FormSub
             AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
             DataError += delegate (object s_, DataGridViewDataErrorEventArgs e_) { e_.ThrowException = false; };
             UserDeletingRow += WorkTableEditor_UserDeletingRow;
+            HookRowAdd(this, AddRow);
+        }
+
+        /// <summary>
+        ///     Mono の DataGridView は DataView に結び付けた新しい行（*）の入力で行を二重に作り、抽出条件の
+        ///     ある表では落ちるので、その行は使わず、最後の行での↓キーか行の下の空き場所のダブルクリックで add_ に行を足させる。
+        /// </summary>
+        public static void HookRowAdd(DataGridView grid_, Func<bool> add_)
+        {
+            grid_.AllowUserToAddRows = false;
+            grid_.KeyDown += delegate (object s_, KeyEventArgs e_)
+            {
+                if (e_.KeyCode == Keys.Down && (grid_.CurrentRow == null || grid_.CurrentRow.Index == grid_.Rows.Count - 1)) e_.Handled = add_();
+            };
+            grid_.MouseDoubleClick += delegate (object s_, MouseEventArgs e_)
+            {
+                if (grid_.HitTest(e_.X, e_.Y).Type == DataGridViewHitTestType.None) add_();
+            };
+        }
+
+        /// <summary>行を足し（値は Table_TableNewRow が埋める）、その最初の入力セルへ移る。行を足せなければ false。</summary>
+        private bool AddRow()
+        {
+            if (initNewRow == null || view == null) return false;
+            Commit();
+            table.Rows.Add(table.NewRow());
+            foreach (DataGridViewColumn c in Columns)
+            {
+                if (!c.ReadOnly && Rows.Count > 0) { CurrentCell = Rows[Rows.Count - 1].Cells[c.Index]; break; }
+            }
+            return true;
         }
 
         /// <summary>
@@ -56,7 +87,6 @@ namespace Hand.Fendevio.Sozok26.FormSub
                 foreach (DataRow r in table.Select(filter, sort)) snapshot.Add((object[])r.ItemArray.Clone());
             }
             table.TableNewRow += Table_TableNewRow;
-            AllowUserToAddRows = initNewRow_ != null;
             AllowUserToDeleteRows = initNewRow_ != null;
             Rebind();
         }
@@ -72,7 +102,6 @@ namespace Hand.Fendevio.Sozok26.FormSub
         {
             if (table == null) return;
             view = new DataView(table, filter, sort, DataViewRowState.CurrentRows);
-            view.AllowNew = initNewRow != null;
             DataSource = null;
             Columns.Clear();
             foreach (DataColumn col in table.Columns)
@@ -108,6 +137,7 @@ namespace Hand.Fendevio.Sozok26.FormSub
                 Columns.Add(gc);
             }
             DataSource = view;
+            AutoResizeColumns();
         }
 
         /// <summary>列の項目のリストの表示文字列（リストがなければ null）</summary>

@@ -109,7 +109,7 @@ namespace Infragistics.Win.UltraWinToolbars
         internal virtual void ApplyTo(ToolStripItem item_)
         {
             ToolSharedProps sp = root.sharedProps;
-            item_.Available = sp.Visible;
+            item_.Visible = sp.Visible; // Mono: Available alone does not lay a shown toolbar out again
             if (item_ is ToolStripSeparator) return;
             item_.Text = sp.Caption;
             item_.ToolTipText = sp.ToolTipText;

@@ -214,8 +214,8 @@ namespace Infragistics.Win.UltraWinToolbars
                 ToolStripItem item = t.CreateItem(inMenu_);
                 item.Tag = t;
                 t.shown.Add(item);
+                t.root.ApplyTo(item); // before Add: Mono registers a menu shortcut only when the item joins a menu
                 items_.Add(item);
-                t.root.ApplyTo(item);
                 PopupMenuTool p = t as PopupMenuTool;
                 if (p != null) Fill(((ToolStripDropDownItem)item).DropDownItems, p.Tools, true);
             }
