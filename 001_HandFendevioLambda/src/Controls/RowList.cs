@@ -413,6 +413,8 @@ namespace Hand.Fendevio.Lambda.Controls
                 ContainerControl f = FindForm();
                 try { if (f != null) f.ActiveControl = ed; } catch (ArgumentException) { }
             }
+            // 入力は表示中の値を置き換える
+            if (ed is TextBox) ((TextBox)ed).SelectAll();
             FormMDIBase form = FindForm() as FormMDIBase;
             if (form != null) form.RowListEntered(this, ic);
         }
