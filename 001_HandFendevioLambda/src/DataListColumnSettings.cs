@@ -9,14 +9,12 @@ namespace Hand.Fendevio.Lambda
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class DataListColumnSetting
     {
-        public string Name { get; set; }
         public string HeaderText { get; set; }
         public string Format { get; set; }
         public int Width { get; set; }
 
-        public DataListColumnSetting(string name_, string headerText_, string format_, int width_)
+        public DataListColumnSetting(string headerText_, string format_, int width_)
         {
-            Name = name_;
             HeaderText = headerText_;
             Format = format_;
             Width = width_;

@@ -133,12 +133,6 @@ namespace Hand.Fendevio.Lambda
             set { optionButton.Visible = value; }
         }
 
-        public string OptionButtonText
-        {
-            get { return optionButton.Text; }
-            set { optionButton.Text = value; }
-        }
-
         private void PrintDocument()
         {
             if (Document == null) return;

@@ -13,7 +13,7 @@ namespace Hand.Fendevio.Lambda
     {
         public delegate void FileSelectedHandler(string path_);
 
-        public static DataListColumnSetting JigyoNendo = new DataListColumnSetting("JigyoNendo", "事業年度", string.Empty, 90);
+        public static DataListColumnSetting JigyoNendo = new DataListColumnSetting("事業年度", string.Empty, 90);
 
         private const int MaxFiles = 10;
         private readonly ListView list = new ListView();

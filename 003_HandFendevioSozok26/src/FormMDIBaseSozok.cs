@@ -434,7 +434,6 @@ namespace Hand.Fendevio.Sozok26
     /// ------------------------------------------------------------------------
     public class FormMDIBaseSozokNeedCheck1 : FormMDIBaseSozok5
     {
-        public FormMDIBaseSozokNeedCheck1() { }
         public FormMDIBaseSozokNeedCheck1(DataManager D) : base(D) { }
 
         /// <summary>編集中のセルを確定します。</summary>

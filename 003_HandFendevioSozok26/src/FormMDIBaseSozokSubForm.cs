@@ -1,4 +1,3 @@
-using System;
 using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
 
@@ -39,9 +38,6 @@ namespace Hand.Fendevio.Sozok26
     public class FormMDIBaseSozokSubForm1 : FormMDIBaseSozokSubForm
     {
         private string baseText;
-
-        public FormMDIBaseSozokSubForm1() { }
-        public FormMDIBaseSozokSubForm1(DataManager D) : base(D) { }
 
         /// <summary>ページの位置を見出しに表示します（ChangePageState イベントの処理）。</summary>
         public new void ChangePageState(int pageNo_, int pageCount_)

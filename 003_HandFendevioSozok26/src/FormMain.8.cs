@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
 using Infragistics.Win.UltraWinToolbars;
-using Infragistics.Win.UltraWinTree;
 
 namespace Hand.Fendevio.Sozok26
 {
@@ -28,7 +27,6 @@ namespace Hand.Fendevio.Sozok26
         public bool IsNotDeactiveMessage
         {
             get { return isNotDeactiveMessage; }
-            set { isNotDeactiveMessage = value; }
         }
         /// <summary>サブ画面（ダイアログ）を表示中か</summary>
         public bool IsShowSubForm { get; set; }

@@ -32,12 +32,6 @@ namespace Hand.Fendevio.Sozok26
             InitializeComponent();
         }
 
-        /// <summary>帳票の一覧（実行ファイルのフォルダの Data/FormList.xml）</summary>
-        public DataTable FormList
-        {
-            get { return formList; }
-        }
-
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();

@@ -1,5 +1,3 @@
-using System;
-using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
 using Infragistics.Win.UltraWinTabControl;
 

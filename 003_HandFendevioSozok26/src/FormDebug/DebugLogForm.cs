@@ -22,12 +22,6 @@ namespace Hand.Fendevio.Sozok26.FormDebug
             Controls.Add(list);
         }
 
-        /// <summary>ログの行数</summary>
-        public int Count
-        {
-            get { return list.Items.Count; }
-        }
-
         /// <summary>時刻付きで一行足す（古い行から捨てる）</summary>
         public void EventLogAdd(string text_)
         {

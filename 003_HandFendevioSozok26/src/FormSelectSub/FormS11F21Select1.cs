@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Sozok26.FormSub;

@@ -1,6 +1,3 @@
-using System;
-using System.Data;
-using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
 
 namespace Hand.Fendevio.Sozok26.FormSub

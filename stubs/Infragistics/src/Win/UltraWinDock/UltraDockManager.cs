@@ -28,7 +28,6 @@ namespace Infragistics.Win.UltraWinDock
 
         internal DockAreaPane(DockedLocation location_)
         {
-            DockedLocation = location_;
             DockStyle d = location_ == DockedLocation.DockedLeft ? DockStyle.Left
                 : location_ == DockedLocation.DockedRight ? DockStyle.Right
                 : location_ == DockedLocation.DockedTop ? DockStyle.Top : DockStyle.Bottom;
@@ -36,8 +35,6 @@ namespace Infragistics.Win.UltraWinDock
             splitter.Dock = d;
             if (d == DockStyle.Left || d == DockStyle.Right) panel.Width = 240; else panel.Height = 180;
         }
-
-        public DockedLocation DockedLocation { get; private set; }
 
         /// <summary>Shows the area while any of its panes is open.</summary>
         internal void UpdateVisible()
@@ -82,7 +79,6 @@ namespace Infragistics.Win.UltraWinDock
         public string Text
         {
             get { return caption.Text; }
-            set { caption.Text = value; }
         }
 
         /// <summary>True while the pane is hidden.</summary>
@@ -104,11 +100,6 @@ namespace Infragistics.Win.UltraWinDock
     public class DockableControlPanesCollection : IEnumerable<DockableControlPane>
     {
         internal readonly List<DockableControlPane> list = new List<DockableControlPane>();
-
-        public int Count { get { return list.Count; } }
-
-        /// <summary>The pane with that key, or null.</summary>
-        public DockableControlPane this[string key_] { get { return list.Find(p => p.Key == key_); } }
 
         /// <summary>The pane hosting that control, or null.</summary>
         public DockableControlPane this[Control control_] { get { return list.Find(p => p.Control == control_); } }

@@ -19,8 +19,6 @@ namespace Infragistics.Win.UltraWinTabbedMdi
     {
         internal MdiTab(Form form_) { Form = form_; }
         public Form Form { get; private set; }
-        public string Text { get { return Form.Text; } }
-        public string Key { get { return Form.Name; } }
     }
 
     public class MdiTabGroup
@@ -50,14 +48,11 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 
     public class MdiTabMovingEventArgs : CancelableMdiTabEventArgs
     {
-        public MdiTabMovingEventArgs(MdiTab tab_, int newIndex_) : base(tab_) { NewIndex = newIndex_; }
-        public int NewIndex { get; private set; }
+        public MdiTabMovingEventArgs(MdiTab tab_) : base(tab_) { }
     }
 
     public class MdiTabGroupEventArgs : EventArgs
     {
-        public MdiTabGroupEventArgs(MdiTabGroup tabGroup_) { TabGroup = tabGroup_; }
-        public MdiTabGroup TabGroup { get; private set; }
     }
 
     public class UltraTabbedMdiManager : Component
@@ -199,7 +194,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
             else if (group == null)
             {
                 group = new MdiTabGroup();
-                if (InitializeTabGroup != null) InitializeTabGroup(this, new MdiTabGroupEventArgs(group));
+                if (InitializeTabGroup != null) InitializeTabGroup(this, new MdiTabGroupEventArgs());
             }
             if (updating == 0) RedrawStrip();
         }
@@ -254,7 +249,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 
         void Move(MdiTab tab_, int newIndex_)
         {
-            MdiTabMovingEventArgs e = new MdiTabMovingEventArgs(tab_, newIndex_);
+            MdiTabMovingEventArgs e = new MdiTabMovingEventArgs(tab_);
             if (TabMoving != null) TabMoving(this, e);
             if (e.Cancel) return;
             tabs.Remove(tab_);

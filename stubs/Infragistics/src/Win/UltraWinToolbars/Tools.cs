@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinToolbars
@@ -15,9 +14,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public class ToolClickEventArgs : EventArgs
     {
-        public ToolClickEventArgs(ToolBase tool_, object listToolItem_) { Tool = tool_; ListToolItem = listToolItem_; }
+        public ToolClickEventArgs(ToolBase tool_, object listToolItem_) { Tool = tool_; }
         public ToolBase Tool { get; private set; }
-        public object ListToolItem { get; private set; }
     }
 
     /// <summary>Properties shared by a tool and all its instances; a change updates every shown item.</summary>
@@ -28,7 +26,6 @@ namespace Infragistics.Win.UltraWinToolbars
         bool enabled = true, visible = true;
         ToolDisplayStyle displayStyle;
         Keys shortcut;
-        Image image;
 
         internal ToolSharedProps(ToolBase root_) { root = root_; }
 
@@ -38,7 +35,6 @@ namespace Infragistics.Win.UltraWinToolbars
         public string ToolTipText { get { return toolTipText; } set { toolTipText = value ?? ""; root.Apply(); } }
         public ToolDisplayStyle DisplayStyle { get { return displayStyle; } set { displayStyle = value; root.Apply(); } }
         public Keys Shortcut { get { return shortcut; } set { shortcut = value; root.Apply(); } }
-        public Image Image { get { return image; } set { image = value; root.Apply(); } }
     }
 
     /// <summary>Properties of one instance of a tool.</summary>
@@ -114,7 +110,6 @@ namespace Infragistics.Win.UltraWinToolbars
             item_.Text = sp.Caption;
             item_.ToolTipText = sp.ToolTipText;
             item_.Enabled = sp.Enabled;
-            item_.Image = sp.Image;
             bool inMenu = item_ is ToolStripMenuItem;
             switch (sp.DisplayStyle)
             {
@@ -122,7 +117,7 @@ namespace Infragistics.Win.UltraWinToolbars
                 case ToolDisplayStyle.ImageOnly:
                     item_.DisplayStyle = inMenu ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image; break;
                 default:
-                    item_.DisplayStyle = sp.Image == null ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText; break;
+                    item_.DisplayStyle = ToolStripItemDisplayStyle.Text; break;
             }
             ToolStripMenuItem mi = item_ as ToolStripMenuItem;
             if (mi != null && mi.ShortcutKeys != sp.Shortcut)
@@ -201,8 +196,8 @@ namespace Infragistics.Win.UltraWinToolbars
     }
 
     /// <summary>
-    /// The manager's root tools (Add, AddRange) or the tool instances of a menu or toolbar
-    /// (AddTool, AddTools, Remove).
+    /// The manager's root tools (Add) or the tool instances of a menu or toolbar
+    /// (AddTool, Remove).
     /// </summary>
     public class ToolsCollection : IEnumerable<ToolBase>
     {
@@ -239,11 +234,6 @@ namespace Infragistics.Win.UltraWinToolbars
             list.Add(tool_);
         }
 
-        public void AddRange(ToolBase[] tools_)
-        {
-            foreach (ToolBase t in tools_) Add(t);
-        }
-
         /// <summary>Adds an instance of the manager's tool with that key and returns it.</summary>
         public ToolBase AddTool(string key_)
         {
@@ -253,11 +243,6 @@ namespace Infragistics.Win.UltraWinToolbars
             list.Add(inst);
             Changed();
             return inst;
-        }
-
-        public void AddTools(string[] keys_)
-        {
-            foreach (string k in keys_) AddTool(k);
         }
 
         public void Remove(ToolBase tool_)

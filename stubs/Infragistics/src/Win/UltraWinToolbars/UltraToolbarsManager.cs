@@ -81,8 +81,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
         internal UltraToolbarsCollection(UltraToolbarsManager manager_) { manager = manager_; }
 
-        public int Count { get { return list.Count; } }
-
         public UltraToolbar this[string key_]
         {
             get

@@ -1,5 +1,5 @@
 // Stand-in for Infragistics' UltraTree, written for this project: a Windows Forms TreeView whose
-// BeforeSelect event carries the nodes about to be selected and can be cancelled.
+// BeforeSelect event can be cancelled.
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinTree
@@ -8,8 +8,6 @@ namespace Infragistics.Win.UltraWinTree
 
     public class BeforeSelectEventArgs : System.ComponentModel.CancelEventArgs
     {
-        public BeforeSelectEventArgs(TreeNode[] newSelections_) { NewSelections = newSelections_; }
-        public TreeNode[] NewSelections { get; private set; }
     }
 
     public class UltraTree : TreeView
@@ -20,7 +18,7 @@ namespace Infragistics.Win.UltraWinTree
         {
             base.OnBeforeSelect(e);
             if (e.Cancel || BeforeSelect == null) return;
-            BeforeSelectEventArgs args = new BeforeSelectEventArgs(e.Node == null ? new TreeNode[0] : new TreeNode[] { e.Node });
+            BeforeSelectEventArgs args = new BeforeSelectEventArgs();
             BeforeSelect(this, args);
             e.Cancel = args.Cancel;
         }
