@@ -8,78 +8,18 @@ using Hand.Fendevio.Sozok26.FormSelect;
 using Hand.Fendevio.Sozok26.FormSelectSub;
 using Hand.Fendevio.Sozok26.FormSub;
 using Xunit;
+using static Sozok26.Tests.Ui;
 
 namespace Sozok26.Tests
 {
     /// <summary>一覧ダイアログとサブフォーム（issue 7）：FormMain が使うとおりに開き、ボタンを押す</summary>
     public class DialogTests
     {
-        private static DataRow Add(DataTable t_, params object[] columnValues_)
-        {
-            DataRow r = t_.NewRow();
-            for (int i = 0; i < columnValues_.Length; i += 2) r[(string)columnValues_[i]] = columnValues_[i + 1];
-            t_.Rows.Add(r);
-            return r;
-        }
-
-        private static Button Find(Control root_, string text_)
-        {
-            foreach (Control c in root_.Controls)
-            {
-                if (c is Button && c.Text == text_ && c.Visible) return (Button)c;
-                Button b = Find(c, text_);
-                if (b != null) return b;
-            }
-            return null;
-        }
-
-        /// <summary>
-        ///     T のダイアログが開いたら（モーダルのループの中で）一度だけ act を呼ぶ。
-        ///     その後 2 秒たっても開いていれば（ボタンが閉じなかった・act が失敗した）閉じて、テストを止めない。
-        /// </summary>
-        private static Timer WhenOpen<T>(Action<T> act_) where T : Form
-        {
-            Timer timer = new Timer();
-            T shown = null;
-            int wait = 0;
-            timer.Interval = 50;
-            timer.Tick += delegate
-            {
-                if (shown != null)
-                {
-                    if (!shown.Visible) timer.Stop();
-                    else if (++wait > 40) { timer.Stop(); shown.Close(); }
-                    return;
-                }
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is T && f.Visible)
-                    {
-                        shown = (T)f;
-                        try { act_(shown); } catch { shown.Close(); }
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            return timer;
-        }
-
         private static object Call(FormMain main_, string method_, params object[] args_)
         {
             MethodInfo m = typeof(FormMain).GetMethod(method_, BindingFlags.Instance | BindingFlags.NonPublic, null,
                 Array.ConvertAll(args_, a => a.GetType()), null);
             return m.Invoke(main_, args_);
-        }
-
-        private static DataManager DataOf(FormMain main_)
-        {
-            for (Type t = typeof(FormMain); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField("_dataManager", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return (DataManager)f.GetValue(main_);
-            }
-            throw new MissingFieldException("_dataManager");
         }
 
         [Fact]

@@ -6,17 +6,13 @@ using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Sozok26;
 using Xunit;
+using static Sozok26.Tests.Ui;
 
 namespace Sozok26.Tests
 {
     /// <summary>メイン画面（issue 5）：起動、新規作成、画面を開く、再計算</summary>
     public class MainTests
     {
-        private static DataManager DataOf(FormMain main_)
-        {
-            return (DataManager)typeof(FormMainBase).GetField("_dataManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main_);
-        }
-
         private static ToolStripMenuItem MenuItem(ToolStripItemCollection items_, string text_)
         {
             foreach (ToolStripItem i in items_)
@@ -35,27 +31,6 @@ namespace Sozok26.Tests
             Assert.NotNull(i);
             Assert.True(i.Enabled, item_ + " is disabled");
             i.PerformClick();
-        }
-
-        /// <summary>T のダイアログが開いたら一度だけ act_ を呼ぶ（モーダルのループの中で）</summary>
-        private static Timer WhenOpen<T>(Action<T> act_) where T : Form
-        {
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is T && f.Visible)
-                    {
-                        timer.Stop();
-                        act_((T)f);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            return timer;
         }
 
         private static void PumpUntil(Func<bool> done_)

@@ -8,6 +8,7 @@ using Hand.Fendevio.Sozok26;
 using Hand.Fendevio.Sozok26.FormSelect;
 using Infragistics.Win.UltraWinToolbars;
 using Xunit;
+using static Sozok26.Tests.Ui;
 
 namespace Sozok26.Tests
 {
@@ -15,45 +16,6 @@ namespace Sozok26.Tests
     public class ScreenTests
     {
         private readonly List<string> messages = new List<string>();
-
-        private static DataRow Add(DataTable t_, params object[] columnValues_)
-        {
-            DataRow r = t_.NewRow();
-            for (int i = 0; i < columnValues_.Length; i += 2) r[(string)columnValues_[i]] = columnValues_[i + 1];
-            t_.Rows.Add(r);
-            return r;
-        }
-
-        private static Button Find(Control root_, string text_)
-        {
-            foreach (Control c in root_.Controls)
-            {
-                if (c is Button && c.Text == text_ && c.Visible) return (Button)c;
-                Button b = Find(c, text_);
-                if (b != null) return b;
-            }
-            return null;
-        }
-
-        private static Timer WhenOpen<T>(Action<T> act_) where T : Form
-        {
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is T && f.Visible)
-                    {
-                        timer.Stop();
-                        act_((T)f);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            return timer;
-        }
 
         /// <summary>起動し、はじめの画面で「新規作成」を選ぶ</summary>
         private FormMain Start()
@@ -68,16 +30,6 @@ namespace Sozok26.Tests
                 while (DateTime.Now < until && !main.GetTool("KSOZK1_KIHON").SharedProps.Enabled) Application.DoEvents();
             }
             return main;
-        }
-
-        private static DataManager DataOf(FormMain main_)
-        {
-            for (Type t = typeof(FormMain); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField("_dataManager", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return (DataManager)f.GetValue(main_);
-            }
-            throw new MissingFieldException("_dataManager");
         }
 
         /// <summary>メニュー・ツールバーのツールを押す（一覧が開けば先頭の行で OK）</summary>
