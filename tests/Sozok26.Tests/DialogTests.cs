@@ -81,30 +81,32 @@ namespace Sozok26.Tests
             Assert.Equal(new object[] { 1, 3, 2 }, Array.ConvertAll(rows, r => r["C2"]));
         }
 
-        [Fact]
-        public void CompanyAddedThroughExecNewIsInS082A01AfterOkAndNotAfterCancel()
+        [Theory]
+        [InlineData("S082A01_ExecNew", "S08200", "S082A01")]
+        [InlineData("S085A01_ExecNew", "S08500", "S085A01")]
+        public void CompanyAddedThroughExecNewIsInItsTableAfterOkAndNotAfterCancel(string execNew_, string form_, string table_)
         {
             MessageManager.Responder = (code, text, type) => "Yes";
             using (FormMain main = new FormMain())
             {
                 DataManager dm = DataOf(main);
-                DataTable t = dm.T.Tables["S082A01"];
-                using (WhenOpen<Table_S082A01>(d =>
+                DataTable t = dm.T.Tables[table_];
+                using (WhenOpen<FormSubEditBase>(d =>
                 {
-                    dm.T.Tables["WS082A01"].Rows[0]["C3"] = "甲株式会社";
+                    dm.T.Tables["W" + table_].Rows[0]["C3"] = "甲株式会社";
                     Find(d, "OK").PerformClick();
                 }))
                 {
-                    Call(main, "S082A01_ExecNew", "S08200");
+                    Call(main, execNew_, form_);
                 }
                 Assert.Single(t.Select("C3='甲株式会社'"));
-                using (WhenOpen<Table_S082A01>(d =>
+                using (WhenOpen<FormSubEditBase>(d =>
                 {
-                    dm.T.Tables["WS082A01"].Rows[0]["C3"] = "乙株式会社";
+                    dm.T.Tables["W" + table_].Rows[0]["C3"] = "乙株式会社";
                     Find(d, "キャンセル").PerformClick();
                 }))
                 {
-                    Call(main, "S082A01_ExecNew", "S08200");
+                    Call(main, execNew_, form_);
                 }
                 Assert.Empty(t.Select("C3='乙株式会社'"));
                 Assert.Single(t.Select());
