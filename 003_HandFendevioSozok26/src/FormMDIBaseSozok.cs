@@ -350,6 +350,8 @@ namespace Hand.Fendevio.Sozok26
         private void ultraGrid1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             ultraGrid1.Rows[e.RowIndex].ErrorText = string.Empty;
+            // セルの編集が終われば行を表に書き戻す（保存・記録の移動・画面を閉じる前に値が T にある）
+            if (gridView != null && ultraGrid1.BindingContext != null) ultraGrid1.BindingContext[gridView].EndCurrentEdit();
         }
 
         /// <summary>表に行を足し、その最初の入力セルへ移動します（行を足せない画面では false）。</summary>

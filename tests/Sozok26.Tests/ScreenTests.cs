@@ -124,6 +124,31 @@ namespace Sozok26.Tests
         }
 
         [Fact]
+        public void ValueTypedIntoAGridCellIsInTheSavedFileOnceTheCellEditEnds()
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "grid_" + Guid.NewGuid().ToString("N") + ".s26");
+            using (FormMain main = Start())
+            {
+                DataManager dm = DataOf(main);
+                Add(dm.T.Tables["KSOZK11"], "VIEWIDX", 1, "C1", 1, "C2", 1);
+                dm.FilePath = path;
+                dm.Modified = false;
+                Click(main, "KSOZK1_KIHON");
+                DataGridView grid = ((FormMDIBaseSozok)main.ActiveMdiChild).ultraGrid1;
+                grid.CurrentCell = grid.Rows[0].Cells["C3"];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "Jiro";
+                grid.EndEdit();
+                Assert.True(dm.Modified);
+                Click(main, "保存");
+            }
+            DataManager loaded = new DataManager(new DenshiMaster.DBD());
+            loaded.Load(path);
+            System.IO.File.Delete(path);
+            Assert.Equal("Jiro", loaded.T.Tables["KSOZK11"].Rows[0]["C3"]);
+        }
+
+        [Fact]
         public void KeylessScreensShowAllRowsOfTheirTableAndTheirTabs()
         {
             using (FormMain main = Start())
