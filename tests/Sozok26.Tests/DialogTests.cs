@@ -54,6 +54,23 @@ namespace Sozok26.Tests
         }
 
         [Fact]
+        public void DeletedGiftTaxReturnTakesItsRowsSoTheNextNewEntryStartsEmpty()
+        {
+            DataManager dm = new DataManager(new DenshiMaster.DBD());
+            for (int k = 1; k <= 2; k++) Add(dm.T.Tables["Z000001"], "VIEWIDX", k, "C1", 1, "C2", k);
+            Add(dm.T.Tables["KSA0101"], "VIEWIDX", 1, "C1", 1, "C2", 1, "C101", 1m);
+            Add(dm.T.Tables["KSA0102"], "VIEWIDX", 1, "C1", 1, "C2", 2, "C122", 2000000m);
+            using (FormZSozokSelect f = new FormZSozokSelect(dm, 1))
+            using (WhenOpen<FormZSozokSelect>(d => { Find(d, "削除").PerformClick(); Find(d, "追加").PerformClick(); Find(d, "OK").PerformClick(); }))
+            {
+                Assert.Equal(DialogResult.OK, f.ShowDialog());
+                Assert.Equal(2, f.IsSelectC2);
+            }
+            Assert.Empty(dm.T.Tables["KSA0102"].Select("C2=2"));
+            Assert.Single(dm.T.Tables["KSA0101"].Select("C2=1"));
+        }
+
+        [Fact]
         public void UpAndDownReorderByViewIdxAndStopAtTheEnds()
         {
             DataManager dm = new DataManager(new DenshiMaster.DBD());

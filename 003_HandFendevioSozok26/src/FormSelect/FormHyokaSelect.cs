@@ -30,6 +30,8 @@ namespace Hand.Fendevio.Sozok26.FormSelect
         {
             IsID = id_;
             IsKeyColumn = "C1";
+            // Table_HHZ000 は会社 C1 の HHZ0KN1 の行も表示する
+            if (id_ == "HHZ000") IsLinkedTables = new[] { "HHZ0KN1" };
             AddButton("追加", delegate { AddRow(); Changed(); });
             AddButton("削除", delegate
             {

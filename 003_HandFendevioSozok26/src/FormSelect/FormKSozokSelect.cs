@@ -39,6 +39,8 @@ namespace Hand.Fendevio.Sozok26.FormSelect
         {
             IsID = id_;
             Owner = owner_;
+            // 人の添付書類の画面は人番号 C2 の行を表示する
+            if (id_ != "KZYUZO") IsLinkedTables = new[] { "KZDIRS1", "KZTPS11", "KZTPS21", "KZDIRZ1", "KZTPZ11", "KZTPZ21" };
             AddButton("追加", delegate { ExecAdd(); });
             AddButton("削除", delegate { ExecDelete(); });
             AddButton("上へ", delegate { ExecMove(-1); });

@@ -30,6 +30,8 @@ namespace Hand.Fendevio.Sozok26.FormSelect
         protected string IsFilter = string.Empty;
         protected string IsSortColumn = "VIEWIDX";
         protected string IsKeyColumn = "C2";
+        /// <summary>行のキーの画面が表示する他の表（行を消すとき、同じキーの行も消す）</summary>
+        protected string[] IsLinkedTables = new string[0];
 
         /// <summary>表示する行：キーごとに表示順で最初の行（画面の表はキーに複数の行を持てる）</summary>
         private List<DataRow> keyRows = new List<DataRow>();
@@ -309,7 +311,7 @@ namespace Hand.Fendevio.Sozok26.FormSelect
         {
         }
 
-        /// <summary>行のキーの行をすべて表から除き、残りの VIEWIDX を 1 から振り直す</summary>
+        /// <summary>行のキーの行をすべて表から（IsLinkedTables からも）除き、残りの VIEWIDX を 1 から振り直す</summary>
         protected void DeleteRow(DataRow row_)
         {
             int index = IsIndex;
@@ -317,6 +319,10 @@ namespace Hand.Fendevio.Sozok26.FormSelect
             List<DataRow> g = groups.Find(x => Equals(x[0][IsKeyColumn], row_[IsKeyColumn]));
             if (g == null) return;
             groups.Remove(g);
+            foreach (string t in IsLinkedTables)
+            {
+                foreach (DataRow r in D.T.Tables[t].Select(IsKeyColumn + "=" + g[0][IsKeyColumn])) r.Table.Rows.Remove(r);
+            }
             foreach (DataRow r in g) Table.Rows.Remove(r);
             Renumber(groups);
             Reload();

@@ -20,6 +20,8 @@ namespace Hand.Fendevio.Sozok26.FormSelect
         public FormZSozokSelect(DataManager dm_, int index_)
             : base(dm_, "Z000001", string.Empty, index_, "贈与税の申告の選択")
         {
+            // Table_Z00000 は人番号 C2 の KSA0101・KSA0102 の行も表示する
+            IsLinkedTables = new[] { "KSA0101", "KSA0102" };
             AddButton("追加", delegate { Raise(0); AddRow(); });
             AddButton("削除", delegate
             {
