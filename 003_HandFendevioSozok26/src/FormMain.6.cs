@@ -684,7 +684,7 @@ namespace Hand.Fendevio.Sozok26
                         isDataSelecting = true;
                         RowEditorLeaveCell();
                         this.SozokDataListEdit(f, SozokCommonCls.SOZOKEditType.データ一覧);
-                        this.ChangeRowEditState_データ選択ツールバー(f);
+                        this.ChangeRowEditState_データ選択ツールバー(this.ActiveMdiChild as FormMDIBase);
                     }
                     finally
                     {

@@ -93,6 +93,33 @@ namespace Sozok26.Tests
         }
 
         [Fact]
+        public void ContextMenuDataListSetsTheRecordToolsOfTheReopenedScreen()
+        {
+            using (FormMain main = Start())
+            {
+                DataManager dm = DataOf(main);
+                for (int k = 1; k <= 2; k++) Add(dm.T.Tables["KSOZK11"], "VIEWIDX", k, "C1", 1, "C2", k);
+                Click(main, "KSOZK1_KIHON");
+                Click(main, "T次へ");
+                Assert.False(main.GetTool("T次へ").SharedProps.Enabled);
+
+                using (WhenOpen<FormListBase>(d =>
+                {
+                    DataGridView list = (DataGridView)d.Controls[0];
+                    list.CurrentCell = list.Rows[0].Cells[1];
+                    Find(d, "OK").PerformClick();
+                }))
+                {
+                    typeof(FormMain).GetMethod("_Item2_DropDownItemClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(main, new object[] { null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("データ一覧(Ctrl+I)")) });
+                }
+                Assert.Equal(1, ((FormDataSelectBase)main.ActiveMdiChild).IsKey);
+                Assert.True(main.GetTool("T次へ").SharedProps.Enabled);
+                Assert.False(main.GetTool("T前へ").SharedProps.Enabled);
+            }
+        }
+
+        [Fact]
         public void GridEditIsWrittenBackAndAnUnfitValueHoldsTheLeaveCheck()
         {
             using (FormMain main = Start())

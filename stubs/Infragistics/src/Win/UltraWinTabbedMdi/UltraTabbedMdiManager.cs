@@ -183,6 +183,9 @@ namespace Infragistics.Win.UltraWinTabbedMdi
                 t.Form.TextChanged -= Child_TextChanged;
                 tabs.Remove(t);
             }
+            // Mono shows the child it activates as another closes at its normal size, while it reports Maximized.
+            Form active = parent.ActiveMdiChild;
+            if (enabled && removed_ != null && children.Contains(active)) { active.WindowState = FormWindowState.Normal; active.WindowState = FormWindowState.Maximized; }
             foreach (Form f in children)
             {
                 if (TabFromForm(f) != null) continue;
