@@ -48,6 +48,7 @@ namespace Hand.Fendevio.Sozok26
                 // next dialog starts clean.
                 IsShowSubForm = false;
                 IsShowSubFormName = string.Empty;
+                if (SozokCommonCls.camelFormMDIBaseSozokSubForm != null) SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
                 SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
                 if (Result == DialogResult.OK)
                 {
@@ -130,7 +131,7 @@ namespace Hand.Fendevio.Sozok26
             try
             {
                 IsShowSubForm = true;
-                IsShowSubFormName = "S082A0";
+                IsShowSubFormName = "S085A0";
                 CalculateDefault.MakeWorkTable_S085A01(_dataManager, 0, 0);
                 SozokCommonCls.camelFormMDIBaseSozokSubForm = MakeSubMdiBase("S085A0", "SHINK", "認定医療法人の登録");
                 if (SozokCommonCls.camelFormMDIBaseSozokSubForm is FormSub.Table_S085A01)
@@ -153,6 +154,7 @@ namespace Hand.Fendevio.Sozok26
             {
                 IsShowSubForm = false;
                 IsShowSubFormName = string.Empty;
+                if (SozokCommonCls.camelFormMDIBaseSozokSubForm != null) SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
                 SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
                 if (Result == DialogResult.OK)
                 {
@@ -194,6 +196,7 @@ namespace Hand.Fendevio.Sozok26
             {
                 IsShowSubForm = false;
                 IsShowSubFormName = string.Empty;
+                if (SozokCommonCls.camelFormMDIBaseSozokSubForm != null) SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
                 SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
                 if (Result == DialogResult.OK)
                 {
@@ -491,6 +494,7 @@ namespace Hand.Fendevio.Sozok26
 				finally
 				{
 					IsShowSubForm = false;
+					if (SozokCommonCls.camelFormMDIBaseSozokSubForm != null) SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
 					SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
 				}
 				// The result is empty on cancel, on an unknown id, or after any exception.
@@ -589,6 +593,7 @@ namespace Hand.Fendevio.Sozok26
 			}
 			finally
 			{
+				if (SozokCommonCls.camelFormMDIBaseSozokSubForm1 != null) SozokCommonCls.camelFormMDIBaseSozokSubForm1.Dispose();
 				SozokCommonCls.camelFormMDIBaseSozokSubForm1 = null;
 			}
 		}

@@ -419,7 +419,7 @@ namespace Hand.Fendevio.Sozok26
                 {
                     // ForceActiveForm is cleared before the activated handler is called, so that
                     // handler sees no pending forced form.
-                    if (ActiveMdiChild != ForceActiveForm && !(ForceActiveForm.Disposing))
+                    if (ActiveMdiChild != ForceActiveForm && !(ForceActiveForm.Disposing || ForceActiveForm.IsDisposed))
                         ActivateMdiChild(ForceActiveForm);
                     ForceActiveForm = null;
                     (ActiveMdiChild as FormMDIBase).FormMDIBase_Activated(ActiveMdiChild, null);
@@ -540,7 +540,7 @@ namespace Hand.Fendevio.Sozok26
         /// <summary>
         /// MDI画面クローズ
         /// </summary>
-        /// <returns>true:中断、false:OK</returns>
+        /// <returns>true:すべて閉じた、false:中断</returns>
         public override bool CloseMdiChild()
         {
             try

@@ -728,6 +728,7 @@ namespace Hand.Fendevio.Sozok26
                         CalculateDefault.WSELTB1_Clear(_dataManager);
 
                         this.IsShowSubForm = false;
+                        SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
                         SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
                         DBRowEdit_Recalculation("S12000"); //項目削除の連動データ削除対応
                         (mdi_ as Table_S12000).MoveFirst();
@@ -785,6 +786,7 @@ namespace Hand.Fendevio.Sozok26
                     }
                     SozokCommonCls.camelFormMDIBaseSozokSubForm.ShowDialog();
                     this.IsShowSubForm = false;
+                    SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
                     SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
                     break;
                 case SozokCommonCls.SOZOKEditType.認定承継会社:

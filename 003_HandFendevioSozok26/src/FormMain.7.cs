@@ -372,13 +372,15 @@ namespace Hand.Fendevio.Sozok26
                 }
                 catch
                 {
-                    // 計算中にエラーおきると途中止まる場合があるので保険をかけておく
+                    // 計算中にエラーおきると途中止まる場合があるので保険をかけておく。
+                    // 再計算ボタンとグループは残し、やり直せるようにする
+                    return;
                 }
 
             }
 
-            // The reset runs whether the calculation ran, was skipped or threw. Group 0 makes the
-            // next call return early until a group is marked again.
+            // The reset runs whether the calculation ran or was skipped, but not when it threw.
+            // Group 0 makes the next call return early until a group is marked again.
             this.Is再計算ボタンVisible = false;
             CalculateMain.IsCalculateGroup = 0;
             CalculateMain.IsEditDeleteHantei = false;

@@ -1115,6 +1115,7 @@ namespace Hand.Fendevio.Sozok26
             {
                 IsShowSubForm = false;
                 IsShowSubFormName = string.Empty;
+                if (SozokCommonCls.camelFormMDIBaseSozokSubForm != null) SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
                 SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
 
                 // ret is assigned before S082A0_POST runs, so if the post throws after an OK, this

@@ -39,7 +39,7 @@ namespace Hand.Fendevio.Sozok26
                 // KZYUZO1 rows are selected by C2 of the first KSA0101 row, or by -1 when there
                 // are none. Append order makes DataRows[0] KSA0101, [1] KSA0102 and [2] KZYUZO1,
                 // and the handlers below index on that.
-                SetSelectedItems_Append("C2=", drawClass.DataRows.Length > 0 ? ((DB.KSA0101Row)drawClass.DataRows[0][0]).C2 : -1, "C1", "KZYUZO1", drawClass);
+                SetSelectedItems_Append("C2=", drawClass.DataRows[0].Length > 0 ? ((DB.KSA0101Row)drawClass.DataRows[0][0]).C2 : -1, "C1", "KZYUZO1", drawClass);
             }
         }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
@@ -59,7 +60,11 @@ namespace Sozok26.Tests
             // 画面のキー（人 2）なら 1 件、表にない人なら何も選ばない
             PrintSozoku ps = new PrintSozoku(KsaData());
             Assert.Equal(1, ps.MakePrintClass("Z00000", 2).DrawClasses.Count);
-            Assert.Equal(0, ps.MakePrintClass("KSA010", 9).DrawClasses.Count);
+            SozokuPrintClass none = ps.MakePrintClass("KSA010", 9);
+            Assert.Equal(0, none.DrawClasses.Count);
+            // 申告書の行がない人を選んでも様式は作られ、被相続人の行は選ばれない
+            none.SetSelectedItems(new List<string> { "C2=" }, new List<int> { 9 });
+            Assert.Empty(((SozokuDrawClass)none.DrawClasses[0]).DataRows[2]);
         }
 
         [Fact]
