@@ -32,7 +32,7 @@ namespace Hand.Fendevio.Sozok26
             try
             {
                 //各画面のクローズ呼出を回避
-                this.camelCloseHantei = true;
+                this.IsCloseHantei = true;
 
                 // Each case names the screens that depend on one data group. An unlisted value of
                 // Case_ closes nothing.
@@ -230,7 +230,7 @@ namespace Hand.Fendevio.Sozok26
             {
             }
 
-            this.camelCloseHantei = false;
+            this.IsCloseHantei = false;
         }
 
         #endregion

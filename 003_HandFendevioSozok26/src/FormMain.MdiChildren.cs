@@ -485,17 +485,17 @@ namespace Hand.Fendevio.Sozok26
 
             // SettingFlg is raised only while the toolbar Checked state is assigned and lowered
             // right after. When both sub-forms exist, sub-form type 1 takes priority.
-            if (SozokCommonCls.camelFormMDIBaseSozokSubForm1 != null)
+            if (SozokCommonCls.NestedSubForm != null)
             {
-                (SozokCommonCls.camelFormMDIBaseSozokSubForm1 as FormMDIBaseSozokSubForm).SettingFlg = true;
+                (SozokCommonCls.NestedSubForm as FormMDIBaseSozokSubForm).SettingFlg = true;
                 (ultraToolbarsManager1.Tools["上書き"] as StateButtonTool).Checked = IsOverWriteState();
-                (SozokCommonCls.camelFormMDIBaseSozokSubForm1 as FormMDIBaseSozokSubForm).SettingFlg = false;
+                (SozokCommonCls.NestedSubForm as FormMDIBaseSozokSubForm).SettingFlg = false;
             }
-            else if (SozokCommonCls.camelFormMDIBaseSozokSubForm != null)
+            else if (SozokCommonCls.SubForm != null)
             {
-                (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormMDIBaseSozokSubForm).SettingFlg = true;
+                (SozokCommonCls.SubForm as FormMDIBaseSozokSubForm).SettingFlg = true;
                 (ultraToolbarsManager1.Tools["上書き"] as StateButtonTool).Checked = IsOverWriteState();
-                (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormMDIBaseSozokSubForm).SettingFlg = false;
+                (SozokCommonCls.SubForm as FormMDIBaseSozokSubForm).SettingFlg = false;
             }
         }
         #endregion
@@ -583,7 +583,7 @@ namespace Hand.Fendevio.Sozok26
         {
             try
             {
-                // While camelItiranClick is set, neither the menus nor the toolbar change.
+                // While IsItiranClick is set, neither the menus nor the toolbar change.
                 if (IsItiranClick == true)
                 {
                     return;

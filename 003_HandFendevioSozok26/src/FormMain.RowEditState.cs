@@ -585,7 +585,7 @@ namespace Hand.Fendevio.Sozok26
         /// <param name="type_"></param>
         private void SozokDataSelectEdit(FormMDIBase mdi_, SozokCommonCls.SOZOKEditType type_)
         {
-            int camelFormS12000TableNo = 0;               //特例農地用
+            int wS12000TableNo = 0;               //特例農地用
             string wBeforeWindowName;
             string wBeforeWindowTitle;
 
@@ -694,30 +694,30 @@ namespace Hand.Fendevio.Sozok26
                 case SozokCommonCls.SOZOKEditType.特例農地選択:
                     if (mdi_ is Table_S12000)
                     {
-                        camelFormS12000TableNo = (mdi_ as Table_S12000).IsNo;
+                        wS12000TableNo = (mdi_ as Table_S12000).IsNo;
                         // The table number is read once and used both to build the work table and
                         // to post it back, so both calls work on the same table.
-                        CalculateDefault.MakeWorkTable_WSELTB1(_dataManager, "S12000", camelFormS12000TableNo, 4);
+                        CalculateDefault.MakeWorkTable_WSELTB1(_dataManager, "S12000", wS12000TableNo, 4);
                         (mdi_ as Table_S12000).LeaveCell();
                         this.IsShowSubForm = true;
                         this.MenuEnableSetSub("項目の編集", false);
                         // While open, the sub form is held in the shared SozokCommonCls field; it
                         // is set back to null afterwards.
-                        SozokCommonCls.camelFormMDIBaseSozokSubForm = this.MakeSubMdiBase("S12000S", "SHINK", "特例農地等の選択");
+                        SozokCommonCls.SubForm = this.MakeSubMdiBase("S12000S", "SHINK", "特例農地等の選択");
 
                         // Hooking ButtonChangeClick lets the sub form's change button open the
                         // list editor in FormMain_ButtonChangeClick.
-                        if (SozokCommonCls.camelFormMDIBaseSozokSubForm is FormS12000Select1)
+                        if (SozokCommonCls.SubForm is FormS12000Select1)
                         {
-                            (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS12000Select1).ButtonChangeClick += new FormS12000Select1.Event_ButtonChangeClick(this.FormMain_ButtonChangeClick);
+                            (SozokCommonCls.SubForm as FormS12000Select1).ButtonChangeClick += new FormS12000Select1.Event_ButtonChangeClick(this.FormMain_ButtonChangeClick);
                         }
-                        SozokCommonCls.camelFormMDIBaseSozokSubForm.ShowDialog();
+                        SozokCommonCls.SubForm.ShowDialog();
                         // The work table is posted only when the dialog reports a change. The post
                         // comes before the redraw so the redraw shows the posted rows. The work
                         // table is cleared only after both.
-                        if ((SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS12000Select1).IsChange == true)
+                        if ((SozokCommonCls.SubForm as FormS12000Select1).IsChange == true)
                         {
-                            CalculateDefaultToTable.WSELTB1_TO_SZAKYO1_POST(_dataManager, camelFormS12000TableNo);
+                            CalculateDefaultToTable.WSELTB1_TO_SZAKYO1_POST(_dataManager, wS12000TableNo);
                         }
 
                         //******** 再表示を行う ********
@@ -728,8 +728,8 @@ namespace Hand.Fendevio.Sozok26
                         CalculateDefault.WSELTB1_Clear(_dataManager);
 
                         this.IsShowSubForm = false;
-                        SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
-                        SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
+                        SozokCommonCls.SubForm.Dispose();
+                        SozokCommonCls.SubForm = null;
                         DBRowEdit_Recalculation("S12000"); //項目削除の連動データ削除対応
                         (mdi_ as Table_S12000).MoveFirst();
                     }
@@ -777,17 +777,17 @@ namespace Hand.Fendevio.Sozok26
                     this.RowEditorLeaveCell();
 
                     this.IsShowSubForm = true;
-                    SozokCommonCls.camelFormMDIBaseSozokSubForm = this.MakeSubMdiBase("S050F0S", "SHINK", "相続税の総額の計算書（第５表の付表用）");
+                    SozokCommonCls.SubForm = this.MakeSubMdiBase("S050F0S", "SHINK", "相続税の総額の計算書（第５表の付表用）");
                     // The print-preview handler is attached only when the sub form is a
                     // Table_S05FHO.
-                    if (SozokCommonCls.camelFormMDIBaseSozokSubForm is Table_S05FHO)
+                    if (SozokCommonCls.SubForm is Table_S05FHO)
                     {
-                        (SozokCommonCls.camelFormMDIBaseSozokSubForm as Table_S05FHO).buttonPrintPreview += new EventHandler(FormMain_buttonPrintPreview);
+                        (SozokCommonCls.SubForm as Table_S05FHO).buttonPrintPreview += new EventHandler(FormMain_buttonPrintPreview);
                     }
-                    SozokCommonCls.camelFormMDIBaseSozokSubForm.ShowDialog();
+                    SozokCommonCls.SubForm.ShowDialog();
                     this.IsShowSubForm = false;
-                    SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
-                    SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
+                    SozokCommonCls.SubForm.Dispose();
+                    SozokCommonCls.SubForm = null;
                     break;
                 case SozokCommonCls.SOZOKEditType.認定承継会社:
                     try

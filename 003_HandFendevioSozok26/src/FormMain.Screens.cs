@@ -32,7 +32,7 @@ namespace Hand.Fendevio.Sozok26
         public bool IsShowSubForm { get; set; }
         public string IsShowSubFormName { get; set; }
         /// <summary>Hantei_FormClose が依存する画面を閉じている間 true</summary>
-        public bool camelCloseHantei;
+        public bool IsCloseHantei;
 
         /// <summary>コンテキストメニュー「レコード選択」の項目の位置（contextMenuStripSetting の並び）</summary>
         private const int MenuStrip_一覧 = 0;

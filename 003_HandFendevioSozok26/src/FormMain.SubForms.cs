@@ -25,14 +25,14 @@ namespace Hand.Fendevio.Sozok26
                 // The work table must be filled before the dialog is built, since the dialog edits
                 // it.
                 CalculateDefault.MakeWorkTable_S082A01(_dataManager, 1, C21_);
-                SozokCommonCls.camelFormMDIBaseSozokSubForm = MakeSubMdiBase("S082A0", "SHINK", "認定承継会社の登録");
-                if (SozokCommonCls.camelFormMDIBaseSozokSubForm is FormSub.Table_S082A01)
+                SozokCommonCls.SubForm = MakeSubMdiBase("S082A0", "SHINK", "認定承継会社の登録");
+                if (SozokCommonCls.SubForm is FormSub.Table_S082A01)
                 {
-                    (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormSub.Table_S082A01).ButtonChangeClick +=
+                    (SozokCommonCls.SubForm as FormSub.Table_S082A01).ButtonChangeClick +=
                         new FormSub.Table_S082A01.Event_ButtonChangeClick(FormMain_ButtonChangeClick);
                 }
-                SozokCommonCls.camelFormMDIBaseSozokSubForm.ShowDialog();
-                Result = SozokCommonCls.camelFormMDIBaseSozokSubForm.DialogResult;
+                SozokCommonCls.SubForm.ShowDialog();
+                Result = SozokCommonCls.SubForm.DialogResult;
                 if (Result == DialogResult.OK)
                 {
                     CalculateDefaultToTable.S082A0_POST(_dataManager, 1, C21_, C20_);
@@ -48,8 +48,8 @@ namespace Hand.Fendevio.Sozok26
                 // next dialog starts clean.
                 IsShowSubForm = false;
                 IsShowSubFormName = string.Empty;
-                if (SozokCommonCls.camelFormMDIBaseSozokSubForm != null) SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
-                SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
+                if (SozokCommonCls.SubForm != null) SozokCommonCls.SubForm.Dispose();
+                SozokCommonCls.SubForm = null;
                 if (Result == DialogResult.OK)
                 {
                     // Group 3 with the table name marks which recalculation the recalculate button
@@ -133,14 +133,14 @@ namespace Hand.Fendevio.Sozok26
                 IsShowSubForm = true;
                 IsShowSubFormName = "S085A0";
                 CalculateDefault.MakeWorkTable_S085A01(_dataManager, 0, 0);
-                SozokCommonCls.camelFormMDIBaseSozokSubForm = MakeSubMdiBase("S085A0", "SHINK", "認定医療法人の登録");
-                if (SozokCommonCls.camelFormMDIBaseSozokSubForm is FormSub.Table_S085A01)
+                SozokCommonCls.SubForm = MakeSubMdiBase("S085A0", "SHINK", "認定医療法人の登録");
+                if (SozokCommonCls.SubForm is FormSub.Table_S085A01)
                 {
-                    (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormSub.Table_S085A01).ButtonChangeClick +=
+                    (SozokCommonCls.SubForm as FormSub.Table_S085A01).ButtonChangeClick +=
                         new FormSub.Table_S085A01.Event_ButtonChangeClick(FormMain_ButtonChangeClick);
                 }
-                SozokCommonCls.camelFormMDIBaseSozokSubForm.ShowDialog(this);
-                Result = SozokCommonCls.camelFormMDIBaseSozokSubForm.DialogResult;
+                SozokCommonCls.SubForm.ShowDialog(this);
+                Result = SozokCommonCls.SubForm.DialogResult;
                 if (Result == DialogResult.OK)
                 {
                     CalculateDefaultToTable.S085A0_POST(_dataManager, 0, 0, 0);
@@ -154,8 +154,8 @@ namespace Hand.Fendevio.Sozok26
             {
                 IsShowSubForm = false;
                 IsShowSubFormName = string.Empty;
-                if (SozokCommonCls.camelFormMDIBaseSozokSubForm != null) SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
-                SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
+                if (SozokCommonCls.SubForm != null) SozokCommonCls.SubForm.Dispose();
+                SozokCommonCls.SubForm = null;
                 if (Result == DialogResult.OK)
                 {
                     CalculateMain.IsCalculateGroup = 3;
@@ -175,14 +175,14 @@ namespace Hand.Fendevio.Sozok26
                 IsShowSubForm = true;
                 IsShowSubFormName = "S085A0";
                 CalculateDefault.MakeWorkTable_S085A01(_dataManager, 1, C21_);
-                SozokCommonCls.camelFormMDIBaseSozokSubForm = MakeSubMdiBase("S085A0", "SHINK", "認定医療法人の登録");
-                if (SozokCommonCls.camelFormMDIBaseSozokSubForm is FormSub.Table_S085A01)
+                SozokCommonCls.SubForm = MakeSubMdiBase("S085A0", "SHINK", "認定医療法人の登録");
+                if (SozokCommonCls.SubForm is FormSub.Table_S085A01)
                 {
-                    (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormSub.Table_S085A01).ButtonChangeClick +=
+                    (SozokCommonCls.SubForm as FormSub.Table_S085A01).ButtonChangeClick +=
                         new FormSub.Table_S085A01.Event_ButtonChangeClick(FormMain_ButtonChangeClick);
                 }
-                SozokCommonCls.camelFormMDIBaseSozokSubForm.ShowDialog();
-                Result = SozokCommonCls.camelFormMDIBaseSozokSubForm.DialogResult;
+                SozokCommonCls.SubForm.ShowDialog();
+                Result = SozokCommonCls.SubForm.DialogResult;
                 if (Result == DialogResult.OK)
                 {
                     CalculateDefaultToTable.S085A0_POST(_dataManager, 1, C21_, C20_);
@@ -196,8 +196,8 @@ namespace Hand.Fendevio.Sozok26
             {
                 IsShowSubForm = false;
                 IsShowSubFormName = string.Empty;
-                if (SozokCommonCls.camelFormMDIBaseSozokSubForm != null) SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
-                SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
+                if (SozokCommonCls.SubForm != null) SozokCommonCls.SubForm.Dispose();
+                SozokCommonCls.SubForm = null;
                 if (Result == DialogResult.OK)
                 {
                     CalculateMain.IsCalculateGroup = 3;
@@ -405,36 +405,36 @@ namespace Hand.Fendevio.Sozok26
 					switch (IsID_)
 					{
 						case _ChildForm._S11F21:    // 一棟の小規模宅地等の選択
-						    SozokCommonCls.camelFormMDIBaseSozokSubForm
+						    SozokCommonCls.SubForm
 						    = MakeSubMdiBase
 						    (
 						        _ChildForm._S11F20S,
 						        "SHINK",
 						        "小規模宅地等の選択"
 						    );
-						    if (SozokCommonCls.camelFormMDIBaseSozokSubForm is FormS11F21Select1)
+						    if (SozokCommonCls.SubForm is FormS11F21Select1)
 						    {
-						        (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS11F21Select1).ButtonMakeClick +=
+						        (SozokCommonCls.SubForm as FormS11F21Select1).ButtonMakeClick +=
 						            new FormS11F21Select1.Event_FSelect_ButtonMakeClick(FormMain_ButtonMakeClick);
-						        (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS11F21Select1).ButtonPreviewClick +=
+						        (SozokCommonCls.SubForm as FormS11F21Select1).ButtonPreviewClick +=
 						            new FormS11F21Select1.Event_FSelect_ButtonPreviewClick(FormMain_ButtonPreviewClick);
 						    }
-						    SozokCommonCls.camelFormMDIBaseSozokSubForm.ShowDialog();
+						    SozokCommonCls.SubForm.ShowDialog();
 						    IsNo = string.Empty;
-						    if (SozokCommonCls.camelFormMDIBaseSozokSubForm.DialogResult == DialogResult.OK)
+						    if (SozokCommonCls.SubForm.DialogResult == DialogResult.OK)
 						    {
-						        IsNo = (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS11F21Select1).IsNo;
+						        IsNo = (SozokCommonCls.SubForm as FormS11F21Select1).IsNo;
 						    }
 						    break;
 						case _ChildForm._S11F23:	// 一の宅地等の選択
-						    SozokCommonCls.camelFormMDIBaseSozokSubForm
+						    SozokCommonCls.SubForm
 						        = MakeSubMdiBase
 						        (
 						            _ChildForm._S11F23S,
 						            "SHINK",
 						            "一の宅地等の選択"
 						        );
-						    if (SozokCommonCls.camelFormMDIBaseSozokSubForm is FormS11F23Select)
+						    if (SozokCommonCls.SubForm is FormS11F23Select)
 						    {
 						        if (NoSelect_)
 						        {
@@ -442,42 +442,42 @@ namespace Hand.Fendevio.Sozok26
 						            // another child is active, IsC1 and IsC232 are left unset.
 						            if (base.ActiveMdiChild is Table_S11F23)
 						            {
-						                (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS11F23Select).IsC1 = (base.ActiveMdiChild as Table_S11F23).IsC1;
-						                (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS11F23Select).IsC232 = (base.ActiveMdiChild as Table_S11F23).IsC232;
+						                (SozokCommonCls.SubForm as FormS11F23Select).IsC1 = (base.ActiveMdiChild as Table_S11F23).IsC1;
+						                (SozokCommonCls.SubForm as FormS11F23Select).IsC232 = (base.ActiveMdiChild as Table_S11F23).IsC232;
 						            }
-						            (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS11F23Select).ButtonMakeClick_Reset +=
+						            (SozokCommonCls.SubForm as FormS11F23Select).ButtonMakeClick_Reset +=
 						                new FormS11F23Select.Event_FSelect_ButtonMakeClick_Reset(FormMain_ButtonMakeClick);
 						        }
 						        else
 						        {
-						            (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS11F23Select).ButtonMakeClick +=
+						            (SozokCommonCls.SubForm as FormS11F23Select).ButtonMakeClick +=
 						                new FormS11F21Select1.Event_FSelect_ButtonMakeClick(FormMain_ButtonMakeClick);
 						        }
-						        (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS11F23Select).ButtonKubunClick +=
+						        (SozokCommonCls.SubForm as FormS11F23Select).ButtonKubunClick +=
 						            new FormS11F23Select.Event_ButtonKubunClick(FormMain_ButtonKubunClick);
 						    }
-						    SozokCommonCls.camelFormMDIBaseSozokSubForm.ShowDialog();
+						    SozokCommonCls.SubForm.ShowDialog();
 						    // The WZAKYO1 work table is cleared after the dialog whether it
 						    // returned OK or not.
 						    CalculateDefault.Clear_WZAKYO1(_dataManager);
 						    IsNo = string.Empty;
-						    if (SozokCommonCls.camelFormMDIBaseSozokSubForm.DialogResult == DialogResult.OK)
+						    if (SozokCommonCls.SubForm.DialogResult == DialogResult.OK)
 						    {
-						        IsNo = (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS11F23Select).IsNo;
+						        IsNo = (SozokCommonCls.SubForm as FormS11F23Select).IsNo;
 						    }
 						    break;
 						case _ChildForm._S11F40:    // 特定計画山林の選択
-						    SozokCommonCls.camelFormMDIBaseSozokSubForm = MakeSubMdiBase(_ChildForm._S11F40S, "SHINK", "特定計画山林の選択");
-						    if (SozokCommonCls.camelFormMDIBaseSozokSubForm is FormS11F40Select1)
+						    SozokCommonCls.SubForm = MakeSubMdiBase(_ChildForm._S11F40S, "SHINK", "特定計画山林の選択");
+						    if (SozokCommonCls.SubForm is FormS11F40Select1)
 						    {
-						        (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS11F40Select1).ButtonMakeClick +=
+						        (SozokCommonCls.SubForm as FormS11F40Select1).ButtonMakeClick +=
 						            new FormS11F21Select1.Event_FSelect_ButtonMakeClick(FormMain_ButtonMakeClick);
 						    }
-						    SozokCommonCls.camelFormMDIBaseSozokSubForm.ShowDialog();
+						    SozokCommonCls.SubForm.ShowDialog();
 						    IsNo = string.Empty;
-						    if (SozokCommonCls.camelFormMDIBaseSozokSubForm.DialogResult == DialogResult.OK)
+						    if (SozokCommonCls.SubForm.DialogResult == DialogResult.OK)
 						    {
-						        IsNo = (SozokCommonCls.camelFormMDIBaseSozokSubForm as FormS11F40Select1).IsNo;
+						        IsNo = (SozokCommonCls.SubForm as FormS11F40Select1).IsNo;
 						    }
 						    break;
 						default:
@@ -494,8 +494,8 @@ namespace Hand.Fendevio.Sozok26
 				finally
 				{
 					IsShowSubForm = false;
-					if (SozokCommonCls.camelFormMDIBaseSozokSubForm != null) SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
-					SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
+					if (SozokCommonCls.SubForm != null) SozokCommonCls.SubForm.Dispose();
+					SozokCommonCls.SubForm = null;
 				}
 				// The result is empty on cancel, on an unknown id, or after any exception.
 				return IsNo;
@@ -561,28 +561,28 @@ namespace Hand.Fendevio.Sozok26
 			try
 			{
 				// This uses the second sub-form slot because the event fires while the selection
-				// dialog still holds camelFormMDIBaseSozokSubForm. Overwriting that slot would
+				// dialog still holds SubForm. Overwriting that slot would
 				// lose the outer dialog's reference, which is read again after it closes.
-				SozokCommonCls.camelFormMDIBaseSozokSubForm1 
+				SozokCommonCls.NestedSubForm 
 				= MakeSubMdiBase
 				(
 					_ChildForm._S11F23R,
 					"SHINK",
 					"付表２の３利用区分"
 				);
-				if (SozokCommonCls.camelFormMDIBaseSozokSubForm1 is FormS11F23KubunSelect)
+				if (SozokCommonCls.NestedSubForm is FormS11F23KubunSelect)
 				{
-					(SozokCommonCls.camelFormMDIBaseSozokSubForm1 as FormS11F23KubunSelect).IsC1 = C1_;
+					(SozokCommonCls.NestedSubForm as FormS11F23KubunSelect).IsC1 = C1_;
 				}
-				SozokCommonCls.camelFormMDIBaseSozokSubForm1.ShowDialog();
+				SozokCommonCls.NestedSubForm.ShowDialog();
 				// Recalculation runs only when the dialog reports a change. A nonzero C233_
 				// recalculates that S11F23 row; zero falls back to recalculating the asset C1_.
-				if ((SozokCommonCls.camelFormMDIBaseSozokSubForm1 as FormS11F23KubunSelect).IsChange == true
+				if ((SozokCommonCls.NestedSubForm as FormS11F23KubunSelect).IsChange == true
 				 && C233_ != 0)
 				{
 					CalculateMain.ExecuteS11F23(_dataManager, C233_);
 				}
-				else if ((SozokCommonCls.camelFormMDIBaseSozokSubForm1 as FormS11F23KubunSelect).IsChange == true)
+				else if ((SozokCommonCls.NestedSubForm as FormS11F23KubunSelect).IsChange == true)
 				{
 					CalculateMain.ExecuteSZAIRI(_dataManager, C1_);
 				}
@@ -593,8 +593,8 @@ namespace Hand.Fendevio.Sozok26
 			}
 			finally
 			{
-				if (SozokCommonCls.camelFormMDIBaseSozokSubForm1 != null) SozokCommonCls.camelFormMDIBaseSozokSubForm1.Dispose();
-				SozokCommonCls.camelFormMDIBaseSozokSubForm1 = null;
+				if (SozokCommonCls.NestedSubForm != null) SozokCommonCls.NestedSubForm.Dispose();
+				SozokCommonCls.NestedSubForm = null;
 			}
 		}
 		/// <summary>

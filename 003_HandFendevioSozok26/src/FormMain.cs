@@ -990,7 +990,7 @@ namespace Hand.Fendevio.Sozok26
                         if (id_ != "TEZ000" && !base.IsMdiChildExistence(id_ + "_SHINK"))
                         {
                             // Both flags are cleared first, matching the direct path, which
-                            // requires camelItiranClick to be false.
+                            // requires IsItiranClick to be false.
                             IsShowSubForm = false;
                             IsItiranClick = false;
                             frm = Form_ShowS082Form(D, id_);
@@ -1094,16 +1094,16 @@ namespace Hand.Fendevio.Sozok26
                 CalculateDefault.MakeWorkTable_S082A01(_dataManager, 0, 0);
 
                 //画面表示
-                SozokCommonCls.camelFormMDIBaseSozokSubForm = MakeSubMdiBase("S082A0", "SHINK", "認定承継会社の登録");
+                SozokCommonCls.SubForm = MakeSubMdiBase("S082A0", "SHINK", "認定承継会社の登録");
                 // ButtonChangeClick is hooked only when the built sub form really is a
                 // Table_S082A01.
-                if (SozokCommonCls.camelFormMDIBaseSozokSubForm is Sozok26.FormSub.Table_S082A01)
-                    ((Sozok26.FormSub.Table_S082A01)SozokCommonCls.camelFormMDIBaseSozokSubForm).ButtonChangeClick += new Sozok26.FormSub.Table_S082A01.Event_ButtonChangeClick(FormMain_ButtonChangeClick);
+                if (SozokCommonCls.SubForm is Sozok26.FormSub.Table_S082A01)
+                    ((Sozok26.FormSub.Table_S082A01)SozokCommonCls.SubForm).ButtonChangeClick += new Sozok26.FormSub.Table_S082A01.Event_ButtonChangeClick(FormMain_ButtonChangeClick);
 
-                SozokCommonCls.camelFormMDIBaseSozokSubForm.ShowDialog(this);
+                SozokCommonCls.SubForm.ShowDialog(this);
 
                 //キャンセルの場合は登録しない
-                ret = SozokCommonCls.camelFormMDIBaseSozokSubForm.DialogResult;
+                ret = SozokCommonCls.SubForm.DialogResult;
                 // Only OK posts the work table; Cancel leaves it unposted.
                 if (ret == DialogResult.OK)
                 {
@@ -1115,8 +1115,8 @@ namespace Hand.Fendevio.Sozok26
             {
                 IsShowSubForm = false;
                 IsShowSubFormName = string.Empty;
-                if (SozokCommonCls.camelFormMDIBaseSozokSubForm != null) SozokCommonCls.camelFormMDIBaseSozokSubForm.Dispose();
-                SozokCommonCls.camelFormMDIBaseSozokSubForm = null;
+                if (SozokCommonCls.SubForm != null) SozokCommonCls.SubForm.Dispose();
+                SozokCommonCls.SubForm = null;
 
                 // ret is assigned before S082A0_POST runs, so if the post throws after an OK, this
                 // block still sets group 3 and shows the recalculation button.

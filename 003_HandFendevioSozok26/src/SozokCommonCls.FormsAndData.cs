@@ -39,10 +39,10 @@ namespace Hand.Fendevio.Sozok26
         }
 
         /// <summary>表示中のサブフォーム（選択ダイアログ等）。閉じたら null に戻す。</summary>
-        public static FormMDIBase camelFormMDIBaseSozokSubForm = null;
+        public static FormMDIBase SubForm = null;
 
         /// <summary>サブフォームから開いた二つ目のサブフォーム（利用区分など）</summary>
-        public static FormMDIBase camelFormMDIBaseSozokSubForm1 = null;
+        public static FormMDIBase NestedSubForm = null;
 
         // 一覧画面ごとの最後に選んだ行の位置
         private static readonly Dictionary<string, int> selectFormIndex = new Dictionary<string, int>();
