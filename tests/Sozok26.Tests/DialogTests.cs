@@ -12,7 +12,7 @@ using static Sozok26.Tests.Ui;
 
 namespace Sozok26.Tests
 {
-    /// <summary>一覧ダイアログとサブフォーム（issue 7）：FormMain が使うとおりに開き、ボタンを押す</summary>
+    /// <summary>一覧ダイアログとサブフォーム：FormMain が使うとおりに開き、ボタンを押す</summary>
     public class DialogTests
     {
         private static object Call(FormMain main_, string method_, params object[] args_)

@@ -10,7 +10,7 @@ using static Sozok26.Tests.Ui;
 
 namespace Sozok26.Tests
 {
-    /// <summary>メイン画面（issue 5）：起動、新規作成、画面を開く、再計算</summary>
+    /// <summary>メイン画面：起動、新規作成、画面を開く、再計算</summary>
     public class MainTests
     {
         private static ToolStripMenuItem MenuItem(ToolStripItemCollection items_, string text_)

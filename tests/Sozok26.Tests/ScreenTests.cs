@@ -12,7 +12,7 @@ using static Sozok26.Tests.Ui;
 
 namespace Sozok26.Tests
 {
-    /// <summary>画面（issue 6）：起動した FormMain で新規作成し、メニューのツールから開いて、記録を移動する</summary>
+    /// <summary>画面：起動した FormMain で新規作成し、メニューのツールから開いて、記録を移動する</summary>
     public class ScreenTests
     {
         private readonly List<string> messages = new List<string>();
