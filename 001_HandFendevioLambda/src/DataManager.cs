@@ -192,8 +192,7 @@ namespace Hand.Fendevio.Lambda
                     lt.Rows.Add(kv.Key, i, kv.Value[i, 0], kv.Value.GetLength(1) > 1 ? kv.Value[i, 1] : "");
                 }
             }
-            string dir = Path.GetDirectoryName(Path.GetFullPath(path_));
-            Directory.CreateDirectory(dir);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path_)));
             file.WriteXml(path_, XmlWriteMode.WriteSchema);
             FilePath = path_;
             Modified = false;

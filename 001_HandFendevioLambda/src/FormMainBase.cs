@@ -212,8 +212,7 @@ namespace Hand.Fendevio.Lambda
         public void MenuEnableSetSub(string key_, bool enable_)
         {
             if (ultraToolbarsManager1.Tools.Exists(key_)) Tools(key_).SharedProps.Enabled = enable_;
-            ToolStripItem[] items = contextMenuStrip1.Items.Find(key_, false);
-            foreach (ToolStripItem item in items) item.Enabled = enable_;
+            foreach (ToolStripItem item in contextMenuStrip1.Items.Find(key_, false)) item.Enabled = enable_;
         }
 
         /// <summary>ツール（とコンテキストメニューの同じ名前の項目）の表示・非表示。プログラムが持たないキーは何もしない。</summary>

@@ -216,7 +216,7 @@ namespace Hand.Fendevio.Sozok26
                     return rows.Length > 0 ? Int(rows[0], "C232") : 0;
                 case 4:
                     return no_ != 0 && dm_.T.Tables["SZAKYO1"].Select("C2=" + asset.ToString() + " AND C1=" + no_.ToString()).Length > 0 ? no_ : 0;
-                case 5:
+                case ConvertUkeire.KubunS084F:
                     DataTable s084 = dm_.T.Tables["S084F11"];
                     return s084.Columns.Contains("C3") && s084.Select("C3=" + asset.ToString()).Length > 0 ? 1 : 0;
             }

@@ -484,7 +484,7 @@ namespace Hand.Fendevio.Sozok26
             MenuEnableSetSub("上書き", overWrite_ && !_dataManager.IsReadOnly);
 
             // SettingFlg is raised only while the toolbar Checked state is assigned and lowered
-            // right after. When both sub-forms exist, sub-form type 1 takes priority.
+            // right after. When both sub-forms exist, the nested one takes priority.
             if (SozokCommonCls.NestedSubForm != null)
             {
                 (SozokCommonCls.NestedSubForm as FormMDIBaseSozokSubForm).SettingFlg = true;
@@ -588,8 +588,8 @@ namespace Hand.Fendevio.Sozok26
                 {
                     return;
                 }
-                (Toolbars.Tools["Mデータ処理"] as ToolBase).SharedProps.Enabled = enableFlag_;
-                (Toolbars.Tools["Mデータ選択"] as ToolBase).SharedProps.Enabled = enableFlag_;
+                Toolbars.Tools["Mデータ処理"].SharedProps.Enabled = enableFlag_;
+                Toolbars.Tools["Mデータ選択"].SharedProps.Enabled = enableFlag_;
                 
                 contextMenuStrip1.Items["Toolデータ選択"].Enabled = enableFlag_;
                 contextMenuStrip1.Items["Toolデータ処理"].Enabled = enableFlag_;

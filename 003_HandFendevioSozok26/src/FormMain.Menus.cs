@@ -360,7 +360,7 @@ namespace Hand.Fendevio.Sozok26
 
                 base.Toolbars.Tools["データ変換"].SharedProps.Caption = "前年度データの読込(&D)";
                 base.Toolbars.Tools["データ変換"].SharedProps.ToolTipText = "前年度版で作成したデータを読込みます";
-                ((PopupMenuTool)((UltraToolbarBase)(base.Toolbars.Toolbars["MainMenu"])).Tools["ファイル"]).Tools["データ変換"].InstanceProps.IsFirstInGroup = true;
+                ((PopupMenuTool)base.Toolbars.Toolbars["MainMenu"].Tools["ファイル"]).Tools["データ変換"].InstanceProps.IsFirstInGroup = true;
 
                 base.Toolbars.Tools["修正申告データ作成"].SharedProps.Caption = "修正申告データ作成（相続税）(&G)";
                 base.Toolbars.Tools["修正申告データ作成"].SharedProps.ToolTipText = "修正申告データ（相続税）を作成します";

@@ -506,7 +506,7 @@ namespace Hand.Fendevio.Sozok26
 		///<summary>添付書類(2の1の2)のプレビュー画面を開く</summary>
 		///<param name="Type_">添付書類の種別</param>
 		///<remarks>
-		///	FormS11F21Select1.csでTelegateを呼び出している; このメソッドに制御が渡ったらprintPreview()必須 
+		///	FormS11F21Select1.csでDelegateを呼び出している; このメソッドに制御が渡ったらprintPreview()必須 
 		///</remarks>
 		private void FormMain_ButtonPreviewClick(SozokCommonCls.ZaisanSelectFormType Type_)
 		{
@@ -517,20 +517,20 @@ namespace Hand.Fendevio.Sozok26
 				PrintSozoku.IsActived = true;
 				try
 				{		
-					bool _auto;        
-					_auto = _dataManager.Modified;
-					_dataManager.Modified = _auto;
+					bool modified;        
+					modified = _dataManager.Modified;
+					_dataManager.Modified = modified;
 					
-					var _p = new PrintSozoku(_dataManager);
-					_p.IsOption2 = GetProcessSelectToolEnable("印字設定", base.ActiveMdiChild.Name);
-					_p.Option2_Click += new PrintPreviewDialog.EventHandlerButtonClick(InjiSetteiDialogShow);
+					var print = new PrintSozoku(_dataManager);
+					print.IsOption2 = GetProcessSelectToolEnable("印字設定", base.ActiveMdiChild.Name);
+					print.Option2_Click += new PrintPreviewDialog.EventHandlerButtonClick(InjiSetteiDialogShow);
 					// メッセージ帳票で MainForm を用いているので
-					_p.MainForm = this;
+					print.MainForm = this;
 
 					switch (Type_)
 					{
 						case SozokCommonCls.ZaisanSelectFormType.第11表付表2の1の2:
-							_p.Preview(_ChildForm._S11F2X, -1);
+							print.Preview(_ChildForm._S11F2X, -1);
 							break;
 						case SozokCommonCls.ZaisanSelectFormType.第11表付表2の3:  // ウィザード未実装
 							MessageBox.Show("未実装");

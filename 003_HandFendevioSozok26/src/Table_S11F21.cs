@@ -460,7 +460,7 @@ namespace Hand.Fendevio.Sozok26
 
                 // 確認メッセージで「はい」が選ばれた場合は処理を中断する
                 if ( CalculateCommon.ISHantei_300001(D, 1)
-                    && !( mainForm  ).IsItiranClick
+                    && !mainForm.IsItiranClick
                    )
                 {
                     // Only a "Yes" here makes this method return true. The SOZOKI024 and SOZOKI021

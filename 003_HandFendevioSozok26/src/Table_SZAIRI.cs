@@ -54,10 +54,10 @@ namespace Hand.Fendevio.Sozok26
         /// <summary>財産リスト以外のタブの行の条件（その帳票の対象の財産）</summary>
         private static string FilterOf(CalculateSZAIRI.FormType type_)
         {
-            switch (type_.ToString())
+            switch (type_)
             {
-                case "小規模宅地等": return "C201=1";
-                case "特定計画山林": return "C401=1";
+                case CalculateSZAIRI.FormType.小規模宅地等: return "C201=1";
+                case CalculateSZAIRI.FormType.特定計画山林: return "C401=1";
                 default: return string.Empty;
             }
         }
@@ -65,13 +65,13 @@ namespace Hand.Fendevio.Sozok26
         /// <summary>表の列（VIEWIDX 以外）を1行に並べた明細の RowList。選択肢（L）のある文字の列はコンボ。</summary>
         private static RowList MakeRowList(DataManager D, bool editable_)
         {
-            DataTable table_ = D.T.Tables["SZAIRI1"];
+            DataTable table = D.T.Tables["SZAIRI1"];
             RowList list = new RowList();
             list.GridType = MeisaiType.標準;
             list.DesignRowCount = 10;
             list.AlternatingRowColor = System.Drawing.Color.WhiteSmoke;
             int x = 0;
-            foreach (DataColumn col in table_.Columns)
+            foreach (DataColumn col in table.Columns)
             {
                 if (col.ColumnName == "VIEWIDX") continue;
                 string field = "SZAIRI_D_1_" + col.ColumnName;
@@ -83,7 +83,7 @@ namespace Hand.Fendevio.Sozok26
             }
             list.HeaderWidth = list.FooterWidth = x;
             list.Width = x;
-            list.Height = 34 + 22 * (table_.Rows.Count + 1) + 40;
+            list.Height = 34 + 22 * (table.Rows.Count + 1) + 40;
             return list;
         }
 

@@ -50,7 +50,6 @@ namespace Hand.Fendevio.Lambda.Controls
             }
         }
 
-        // セルを表示するラベル
         // セル・固定文字のラベル（S が null なら固定文字）。文字が枠の高さを越えても描く。
         private class CellLabel : Label
         {
@@ -360,8 +359,7 @@ namespace Hand.Fendevio.Lambda.Controls
         // 最初の入力可能なセルへ移動する
         public void MoveFirst()
         {
-            List<Pos> order = Order();
-            Pos p = order.Find(x => !x.S.Cells[x.I].ReadOnly);
+            Pos p = Order().Find(x => !x.S.Cells[x.I].ReadOnly);
             if (p.S != null) MoveTo(p.S, p.I, p.R);
         }
 

@@ -150,9 +150,8 @@ namespace Infragistics.Win.UltraWinDock
             navigator.Items.Clear();
             foreach (DockableControlPane p in ControlPanes)
             {
-                DockableControlPane pane = p;
                 ToolStripMenuItem mi = new ToolStripMenuItem(p.Text) { Checked = !p.Closed };
-                mi.Click += delegate { pane.Show(); pane.Control.Focus(); };
+                mi.Click += delegate { p.Show(); p.Control.Focus(); };
                 navigator.Items.Add(mi);
             }
             navigator.Show(at_, location_);

@@ -265,10 +265,9 @@ namespace Infragistics.Win.UltraWinToolbars
             foreach (UltraToolbar t in Toolbars)
             {
                 if (!t.ShowInToolbarList || t.IsMainMenuBar) continue;
-                UltraToolbar tb = t;
                 ToolStripMenuItem mi = new ToolStripMenuItem(t.Text);
                 mi.Checked = t.Visible;
-                mi.Click += delegate { tb.Visible = !tb.Visible; };
+                mi.Click += delegate { t.Visible = !t.Visible; };
                 listMenu.Items.Add(mi);
             }
             if (listMenu.Items.Count > 0) listMenu.Show((Control)sender, e.Location);
